@@ -1,0 +1,98 @@
+using System;
+using lorrevia.com.Bridge.Common;
+using lorrevia.com.UCS.Agent;
+using lorrevia.com.UCS.Monitor;
+using lorrevia.com.UCS.WebAgent;
+
+namespace lorrevia.com.UCS.Common
+{
+	/// <summary>
+	/// 配信板NTService用のNTServiceQueueBase
+	/// LogWriteにMonitor送信処理を追加
+	/// </summary>
+	public class NTServiceQueueBase4UCSGrandService : NTServiceQueueBase
+	{
+		/// <summary>
+		/// 新しいインスタンスを初期化します
+		/// </summary>
+		public NTServiceQueueBase4UCSGrandService()
+		{
+		}
+
+		/// <summary>
+		/// 新しいインスタンスを初期化します
+		/// </summary>
+		/// <param name="inSystemCD">System Code</param>
+		/// <param name="inResourceBase">メッセージリソース</param>
+		public NTServiceQueueBase4UCSGrandService(string inSystemCD, ResourceBase inResourceBase)
+			: base(inSystemCD, inResourceBase)
+		{
+			BRGLogWriter.UseWriteEventLog = false;
+		}
+
+		public override void WriteErrorMessage(int inMessageCD, params string[] inMessageValues)
+		{
+			base.WriteErrorMessage(inMessageCD, inMessageValues);
+			WriteMonitorDirect(MyResource.GetMessage(inMessageCD, inMessageValues));
+		}
+
+		protected virtual AGTBase GetRedirectAGTBase()
+		{
+			return MonitorDirect.ATGWebAgent;
+		}
+
+		/// <summary>
+		/// エラーメッセージ送信を直接行います。
+		/// </summary>
+		public AGTBase.MonitorResult WriteMonitorDirect(string inMessage)
+		{
+			if (INIAgentENV.OwnerCD.Length == 0)
+			{
+				return AGTBase.MonitorResult.OK;
+			}
+			using (MonitorDirect md = new MonitorDirect(this,GetRedirectAGTBase()))
+			{
+				return md.WriteMonitor(inMessage);
+			}
+		}
+
+		/// <summary>
+		/// モニター送信を直接行います。
+		/// </summary>
+		public AGTBase.MonitorResult WriteMonitorDirect(MNTBase[] inMNTBases)
+		{
+			if (INIAgentENV.OwnerCD.Length == 0)
+			{
+				return AGTBase.MonitorResult.OK;
+			}
+			using (MonitorDirect md = new MonitorDirect(this, GetRedirectAGTBase()))
+			{
+				return md.WriteMonitor(inMNTBases);
+			}
+		}
+
+		public override void WriteErrorMessage(string inSubModule, string inOwnerCD, int inMessageCD, params string[] inMessageValues)
+		{
+			base.WriteErrorMessage(inSubModule, inOwnerCD, inMessageCD, inMessageValues);
+			WriteMonitorDirect(BRGLogWriter.Resource.GetMessage(inMessageCD, inMessageValues));
+		}
+
+		public override void WriteErrorMessage(string inSubModule, string inOwnerCD, ResourceBase inResource, int inMessageCD, params string[] inMessageValues)
+		{
+			base.WriteErrorMessage(inSubModule, inOwnerCD, inResource, inMessageCD, inMessageValues);
+			WriteMonitorDirect(inResource.GetMessage(inMessageCD, inMessageValues));
+		}
+
+		public override void WriteExceptionMessage(Exception inException)
+		{
+			base.WriteExceptionMessage(inException);
+			WriteMonitorDirect(GetExceptionMessage(inException));
+		}
+
+		public override void WriteExceptionMessage(string inSubModule, string inOwnerCD, Exception inException)
+		{
+			base.WriteExceptionMessage(inSubModule, inOwnerCD, inException);
+			WriteMonitorDirect(GetExceptionMessage(inException));
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using System;
+
+using lorrevia.com.Bridge.Rest;
+
+namespace lorrevia.com.UCS.Rest
+{
+    /// <summary>
+    /// UCSRestClient Http Bad Request Exception
+    /// </summary>
+    public class UCSBadRequestException : BRGRestException
+    {
+        /// <summary>UCS Result Info</summary>
+        public UCSResultInfo UCSResultInfo { get; private set; }
+
+        /// <summary>UCSBadRequestException Constructor</summary>
+        /// <param name="inMessage">Error</param>
+        /// <param name="inUCSRestInfo">UCS Result Info</param>
+        public UCSBadRequestException(string inMessage, UCSResultInfo inUCSRestInfo) : base(inMessage, inUCSRestInfo.BRGResultInfo)
+        {
+            UCSResultInfo = inUCSRestInfo;
+        }
+    }
+}

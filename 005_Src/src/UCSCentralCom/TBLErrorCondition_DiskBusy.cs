@@ -1,0 +1,79 @@
+using System.Data.SqlClient;
+using lorrevia.com.Bridge.Common;
+using lorrevia.com.Bridge.Database;
+using lorrevia.com.UCS;
+using lorrevia.com.UCS.Common;
+using lorrevia.com.UCS.Monitor;
+using System.Windows.Forms;
+
+namespace lorrevia.com.UCS.Central
+{
+    public class TBLErrorCondition_DiskBusy : TBLErrorCondition {
+        private string m_DriveName;
+        private int m_BusyMaxPercent;
+        private int m_LimitMinutes;
+
+        public string DriveName {
+            get {
+                return m_DriveName;
+            }
+            set {
+                m_DriveName = value;
+            }
+        }
+
+        public int BusyMaxPercent {
+            get {
+                return m_BusyMaxPercent;
+            }
+            set {
+                m_BusyMaxPercent = value;
+            }
+        }
+
+        public int LimitMinutes {
+            get {
+                return m_LimitMinutes;
+            }
+            set {
+                m_LimitMinutes = value;
+            }
+        }
+
+        public TBLErrorCondition_DiskBusy() : base(TBLErrorCondition.ErrorConditionTypeCode.DiskBusy) {
+            SetErrorConditionValue();
+            SetCallBack(GetErrorConditionValue);
+        }
+
+        public TBLErrorCondition_DiskBusy(SqlDataReader inSqlReader) : base(inSqlReader){
+            SetErrorConditionValue();
+            SetCallBack(GetErrorConditionValue);
+        }
+        public TBLErrorCondition_DiskBusy(string inEncodeString) : base(inEncodeString) {
+            SetErrorConditionValue();
+            SetCallBack(GetErrorConditionValue);
+        }
+        private void SetErrorConditionValue() {
+            if (ErrorConditionValue.Length == 0) {
+                //データベースの指定がない->規定値設定
+                m_DriveName = string.Empty;
+                m_BusyMaxPercent = 90;
+                m_LimitMinutes = 15;
+            } else {
+                //データベースの指定あり
+                BSTRX x = new BSTRX(ErrorConditionValue, BSTRX.StringStyle.Base64Extension);//エンコードされているので、デコード。
+                m_DriveName = x[0];
+                m_BusyMaxPercent = int.Parse(x[1]);
+                m_LimitMinutes = int.Parse(x[2]);
+            }
+        }
+
+        private void GetErrorConditionValue() {
+            BSTRX x = new BSTRX(3);
+            x[0] = m_DriveName;
+            x[1] = m_BusyMaxPercent.ToString();
+            x[2] = m_LimitMinutes.ToString();
+            ErrorConditionValue = x.Base64Extension;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Xml.Serialization;
+
+using lorrevia.com.Bridge.Common;
+
+namespace lorrevia.com.UCS.Central
+{
+    public enum DTSUploadAgentTypeCode
+    {
+                            //  23456789 123456789
+        WindowsCommand        =  100, //  [NG]     [OK]
+        WindowsService        =  200, //  [NG]     [OK]
+    }
+}

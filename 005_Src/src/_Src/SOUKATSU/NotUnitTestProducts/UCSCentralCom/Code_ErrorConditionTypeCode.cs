@@ -1,0 +1,25 @@
+using System.Xml.Serialization;
+
+using lorrevia.com.Bridge.Common;
+using lorrevia.com.Bridge.Common.Logger;
+
+namespace lorrevia.com.UCS.Central
+{
+    public enum ErrorConditionTypeCode
+    {
+                        //  23456789 123456789
+        Ping        =  100,  //  [NG]     [OK]
+        Http        =  110,  //  [NG]     [OK]
+        TCPPort     =  120,  //  [NG]     [OK]
+        EventLog    =  200,  //  [NG]     [OK]
+        Process     =  310,  //  [NG]     [OK]
+        DiskSpace   =  400,  //  [NG]     [OK]
+        DiskBusy    =  410,  //  [NG]     [OK]
+        CPUBusy     =  500,  //  [NG]     [OK]
+        PhysicalMemory = 600, //  [NG]     [OK]
+        VirtualMemory = 610, //  [NG]     [OK]
+        TextLog     =  800,  //  [NG]     [OK]
+        DBSpace     = 1000,  //  [NG]     [OK]
+        Custom      = 3010,  //  [OK]     [OK]
+    }
+}
