@@ -2,7 +2,6 @@ using System;
 using System.Data.SqlClient;
 using lorrevia.com.Bridge.Common;
 using lorrevia.com.UCS.Central;
-using lorrevia.com.UCS.CentralData;
 
 namespace lorrevia.com.UCS.Central
 {

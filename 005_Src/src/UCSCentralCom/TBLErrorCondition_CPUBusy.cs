@@ -1,6 +1,5 @@
 using System.Data.SqlClient;
 using lorrevia.com.Bridge.Common;
-using lorrevia.com.Bridge.Database;
 using lorrevia.com.UCS;
 using lorrevia.com.UCS.Common;
 using lorrevia.com.UCS.Monitor;

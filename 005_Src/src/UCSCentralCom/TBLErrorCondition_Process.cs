@@ -1,7 +1,6 @@
 using System.Data.SqlClient;
 using System.Diagnostics;
 using lorrevia.com.Bridge.Common;
-using lorrevia.com.Bridge.Database;
 using lorrevia.com.UCS;
 using lorrevia.com.UCS.Common;
 using lorrevia.com.UCS.Monitor;

@@ -10,11 +10,9 @@ using lorrevia.com.Bridge.Common;
 using lorrevia.com.Bridge.DB;
 
 // UCSINIStore
-using lorrevia.com.UCS.INIStore;
 
 
 // LB4Common
-using lorrevia.com.LightBlue.Common;
 
 // UCSCommon
 using lorrevia.com.UCS.Common;

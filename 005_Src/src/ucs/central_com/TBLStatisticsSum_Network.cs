@@ -1,5 +1,4 @@
 using lorrevia.com.Bridge.Common;
-using lorrevia.com.Bridge.LB4Common;
 using lorrevia.com.UCS.Monitor;
 namespace lorrevia.com.UCS.Central {
 	/// <summary>

@@ -1,0 +1,28 @@
+using System;
+using System.IO;
+
+namespace lorrevia.com.Bridge.Common
+{
+    /// <summary>
+    /// Environment of a Bridge system: its settings are in the folder INI under the application's base directory
+    /// </summary>
+    public class BRGEnvironments
+    {
+        public static string BridgeSystemCD
+        {
+            get { return "BRG"; }
+        }
+
+        public BRGEnvironments(string inSystemCD)
+        {
+            SystemCD = inSystemCD;
+        }
+
+        public string SystemCD { get; private set; }
+
+        public string INIFileFolderPath
+        {
+            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "INI"); }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace lorrevia.com.Bridge.Common
+{
+    /// <summary>
+    /// Release method registered to DisposeBase
+    /// </summary>
+    public delegate void ReleaseMethod();
+}

@@ -1,0 +1,10 @@
+namespace lorrevia.com.UCS.Common
+{
+    public static class UCSEnvironments
+    {
+        public static string SystemCD
+        {
+            get { return "UCS"; }
+        }
+    }
+}
