@@ -39,7 +39,7 @@ namespace lorrevia.com.UCS.Central
             }
         }
 
-        public TBLErrorCondition_CPUBusy() : base(TBLErrorCondition.ErrorConditionTypeCode.CPUBusy) {
+        public TBLErrorCondition_CPUBusy() : base(ErrorConditionTypeCode.CPUBusy) {
             SetErrorConditionValue();
             SetCallBack(GetErrorConditionValue);
         }

@@ -39,7 +39,7 @@ namespace lorrevia.com.UCS.Central
             }
         }
 
-        public TBLErrorCondition_DiskBusy() : base(TBLErrorCondition.ErrorConditionTypeCode.DiskBusy) {
+        public TBLErrorCondition_DiskBusy() : base(ErrorConditionTypeCode.DiskBusy) {
             SetErrorConditionValue();
             SetCallBack(GetErrorConditionValue);
         }

@@ -39,7 +39,7 @@ namespace lorrevia.com.UCS.Central
             }
         }
 
-        public TBLErrorCondition_DiskSpace() : base(TBLErrorCondition.ErrorConditionTypeCode.DiskSpace) {
+        public TBLErrorCondition_DiskSpace() : base(ErrorConditionTypeCode.DiskSpace) {
             SetErrorConditionValue();
             SetCallBack(GetErrorConditionValue);
         }

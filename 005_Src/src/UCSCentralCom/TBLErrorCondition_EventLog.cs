@@ -91,7 +91,7 @@ namespace lorrevia.com.UCS.Central
             }
         }
 
-        public TBLErrorCondition_EventLog() : base(TBLErrorCondition.ErrorConditionTypeCode.EventLog) {
+        public TBLErrorCondition_EventLog() : base(ErrorConditionTypeCode.EventLog) {
             SetErrorConditionValue();
             SetCallBack(GetErrorConditionValue);
         }

@@ -46,7 +46,7 @@ namespace lorrevia.com.UCS.Central
             }
         }
 
-        public TBLErrorCondition_PhysicalMemory() : base(TBLErrorCondition.ErrorConditionTypeCode.PhysicalMemory) {
+        public TBLErrorCondition_PhysicalMemory() : base(ErrorConditionTypeCode.PhysicalMemory) {
             SetErrorConditionValue();
             SetCallBack(GetErrorConditionValue);
         }

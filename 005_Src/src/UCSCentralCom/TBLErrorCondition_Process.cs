@@ -40,7 +40,7 @@ namespace lorrevia.com.UCS.Central
             }
         }
 
-        public TBLErrorCondition_Process() : base(TBLErrorCondition.ErrorConditionTypeCode.Process) {
+        public TBLErrorCondition_Process() : base(ErrorConditionTypeCode.Process) {
             SetErrorConditionValue();
             SetCallBack(GetErrorConditionValue);
         }

@@ -125,7 +125,7 @@ namespace lorrevia.com.UCS.Central
             ErrorConditionValue = x.Base64Extension;
         }
 
-        public TBLErrorCondition_TextLog() : base(TBLErrorCondition.ErrorConditionTypeCode.TextLog) {
+        public TBLErrorCondition_TextLog() : base(ErrorConditionTypeCode.TextLog) {
             SetErrorConditionValue();
             SetCallBack(GetErrorConditionValue);
         }

@@ -47,7 +47,7 @@ namespace lorrevia.com.UCS.Central
             }
         }
 
-        public TBLErrorCondition_VirtualMemory() : base(TBLErrorCondition.ErrorConditionTypeCode.VirtualMemory) {
+        public TBLErrorCondition_VirtualMemory() : base(ErrorConditionTypeCode.VirtualMemory) {
             SetErrorConditionValue();
             SetCallBack(GetErrorConditionValue);
         }

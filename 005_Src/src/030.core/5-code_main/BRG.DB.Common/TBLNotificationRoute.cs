@@ -18,6 +18,16 @@ namespace lorrevia.com.UCS.Central
 		/// <summary>ユニークSelectSQLの書式(Lock有り)<para>C31000:ID</para></summary>
 		private const string c_UniqueSelectLock = "Select * From C31T with (UPDLOCK) Where C31000 = {0}";
 
+		/// <summary>Information(BSTRX)の項目数</summary>
+		private const int SysItemMax = 35;
+		/// <summary>Information(BSTRX)の項目位置 (1..32 は TBLNotificationBase.GetFromBSTRX/SetToBSTRX が使う)</summary>
+		private enum SysItemNo
+		{
+			SystemString = 0,
+			Route_Continue = 33,
+			Body_SlimText = 34,
+		}
+
 		#endregion 定数定義
 
 		#region Select関連メソッド
