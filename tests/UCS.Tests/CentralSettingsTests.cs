@@ -6,11 +6,16 @@ namespace UCS.Tests
 {
     public class CentralSettingsTests
     {
+        /// <summary>
+        /// UCSCentralENV.ini of every test: INICentralENV reads it once per process (SqlServerFixture writes it too)
+        /// </summary>
+        internal static readonly string[] CentralENVLines = { "DBCleanCommandTimeoutSeconds=700", "CommonDBName=UCSCommonTest", "MaxPoolSize=notanumber" };
+
         [Fact]
         public void INICentralENV_AccessInfo_FallsBackToCommonDBThenCodedDefaults()
         {
             TestINI.Write("CommonDB_DTASTAR_INICENTRALENV.ini", "FQDN=db.example", "Port=1500", "CommandTimeoutSeconds=40", "DBName=CommonFromBridge");
-            TestINI.Write("UCSCentralENV.ini", "DBCleanCommandTimeoutSeconds=700", "CommonDBName=UCSCommonTest", "MaxPoolSize=notanumber");
+            TestINI.Write("UCSCentralENV.ini", CentralENVLines);
 
             INICentralENV_AccessInfo tmpAccessInfo = new INICentralENV_AccessInfo();
 
