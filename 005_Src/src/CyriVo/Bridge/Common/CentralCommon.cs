@@ -1,5 +1,6 @@
 using lorrevia.com.LB4.Json;
 using lorrevia.com.Bridge.Common;
+using lorrevia.com.UCS.Common;
 
 namespace lorrevia.com.UCS.Central
 {

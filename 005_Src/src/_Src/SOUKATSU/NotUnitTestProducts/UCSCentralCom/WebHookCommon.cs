@@ -5,6 +5,7 @@ using lorrevia.com.Bridge.Common;
 using lorrevia.com.Bridge.Common.Logger;
 
 using lorrevia.com.LB4.Common;
+using lorrevia.com.UCS.Common;
 
 namespace lorrevia.com.UCS.Central
 {

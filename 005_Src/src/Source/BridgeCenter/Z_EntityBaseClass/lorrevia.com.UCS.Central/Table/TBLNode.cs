@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using lorrevia.com.Bridge.Common;
 using lorrevia.com.Bridge.DB;
 using lorrevia.INIStoreV2.UCSCTR;
+using lorrevia.com.UCS.Common;
 
 namespace lorrevia.com.UCS.Central
 {
