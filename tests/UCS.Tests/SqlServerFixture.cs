@@ -11,7 +11,7 @@ namespace UCS.Tests
     /// <summary>
     /// Starts the SQL Server stand-in (stubs/SqlServer) on a free loopback port with a fresh data folder and the
     /// schema 005_Src/db/UCSCentral.sql, and points the common DB settings at it; kills it on Dispose.
-    /// DB tests join the collection "SqlServer".
+    /// DB tests join the collection "SqlServer"; no other test may touch UCSDBConnectCommon (its settings are read once).
     /// </summary>
     public sealed class SqlServerFixture : IDisposable
     {

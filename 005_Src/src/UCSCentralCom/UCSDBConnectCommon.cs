@@ -11,14 +11,25 @@ namespace lorrevia.com.UCS.Central
     public class UCSDBConnectCommon : DisposeBase
     {
         #region Static
-        private static readonly INICentralENV_AccessInfo s_INICentralENV_AccessInfo = new INICentralENV_AccessInfo();
+        private static readonly object s_Lock = new object();
+        private static INICentralENV_AccessInfo s_INICentralENV_AccessInfo;
 
         /// <summary>
         /// Access settings of the central DBs (read once, on first use)
         /// </summary>
         public static INICentralENV_AccessInfo INICentralENV_AccessInfo
         {
-            get { return s_INICentralENV_AccessInfo; }
+            get
+            {
+                lock (s_Lock)
+                {
+                    if (s_INICentralENV_AccessInfo == null)
+                    {
+                        s_INICentralENV_AccessInfo = new INICentralENV_AccessInfo();
+                    }
+                    return s_INICentralENV_AccessInfo;
+                }
+            }
         }
         #endregion
 
@@ -59,7 +70,7 @@ namespace lorrevia.com.UCS.Central
         /// <summary>
         /// Connection string of the common DB
         /// </summary>
-        public static string GetSQLConnectString(string inAPPName)
+        private static string GetSQLConnectString(string inAPPName)
         {
             return DBConnectionSQL.GetDBConnectString(
                         inAPPName,
