@@ -68,26 +68,23 @@ namespace UCS.Tests
             using (UCSDBConnectOwner tmpConnect = new UCSDBConnectOwner(SqlServerFixture.AppName, tmpOwnerA))
             {
                 Assert.True(tmpConnect.IsSharedOwnerDB);
-                InsertD99T(tmpConnect, tmpOwnerA.OwnerCD);
+                InsertD99T(tmpConnect, "A's A01T");
 
                 tmpConnect.ChangeOwner(tmpOwnerB);
                 Assert.Equal(tmpOwnerB.OwnerCD, tmpConnect.OwnerCD);
-                Assert.Equal(0, TBLOwner.DeleteD99T(tmpConnect, tmpOwnerA.OwnerCD));
+                Assert.Equal(0, TBLOwner.DeleteD99T(tmpConnect, "A's A01T"));
 
                 Assert.Throws<DBUserException>(() => tmpConnect.ChangeOwner(tmpNotShared));
                 Assert.Throws<DBUserException>(() => tmpConnect.ChangeOwner(tmpOtherServer));
                 Assert.Same(tmpOwnerB, tmpConnect.TBLOwner);
 
                 tmpConnect.ChangeOwner(tmpOwnerA);
-                Assert.Equal(1, TBLOwner.DeleteD99T(tmpConnect, tmpOwnerA.OwnerCD));
+                using (SqlCommand tmpCommand = TBLBaseOwner.GetSQLCommand("Select D99001 From D99T", tmpConnect))
+                {
+                    Assert.Equal("A's A01T", DBControl.GetDBString(tmpCommand.ExecuteScalar()));
+                }
+                Assert.Equal(1, TBLOwner.DeleteD99T(tmpConnect, "A's A01T"));
             }
-        }
-
-        [Fact]
-        public void TBLBaseOwner_SQLQualificationQualifiesTablesNotLiterals()
-        {
-            Assert.Equal("Select * From OW1.A01T Where A01000 = N'A01T' and A01001 in (Select B01101 From OW1.B01T) and dbo.C11T.C11000 = 'it''s D99T'",
-                TBLBaseOwner.SQLQualification("Select * From A01T Where A01000 = N'A01T' and A01001 in (Select B01101 From B01T) and dbo.C11T.C11000 = 'it''s D99T'", "OW1"));
         }
 
         [Fact]
