@@ -12,6 +12,10 @@ namespace lorrevia.com.Bridge.Common.Logger
     /// </summary>
     public class BRGLogWriter
     {
+        public const string c_Error = "ERROR";
+        public const string c_Warning = "WARNING";
+        public const string c_Critical = "CRITICAL";
+
         private static readonly object s_Lock = new object();
 
         public BRGLogWriter(string inSystemCD, ResourceBase inResource)
@@ -40,20 +44,23 @@ namespace lorrevia.com.Bridge.Common.Logger
         #region Method
         public void WriteLogErrorMessage(ResourceBase inResource, int inMessageCD, params string[] inMessageValues)
         {
-            WriteLine("ERROR", inResource.GetMessage(inMessageCD, inMessageValues));
+            WriteLogMessage(c_Error, inResource.GetMessage(inMessageCD, inMessageValues));
         }
 
         public void WriteLogWarningMessage(ResourceBase inResource, int inMessageCD, params string[] inMessageValues)
         {
-            WriteLine("WARNING", inResource.GetMessage(inMessageCD, inMessageValues));
+            WriteLogMessage(c_Warning, inResource.GetMessage(inMessageCD, inMessageValues));
         }
 
         public void WriteLogCriticalMessage(ResourceBase inResource, int inMessageCD, params string[] inMessageValues)
         {
-            WriteLine("CRITICAL", inResource.GetMessage(inMessageCD, inMessageValues));
+            WriteLogMessage(c_Critical, inResource.GetMessage(inMessageCD, inMessageValues));
         }
 
-        private void WriteLine(string inLevel, string inMessage)
+        /// <summary>
+        /// Writes one line of the given level
+        /// </summary>
+        public void WriteLogMessage(string inLevel, string inMessage)
         {
             string tmpLine = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss.fff", CultureInfo.InvariantCulture) + " [" + inLevel + "] " + inMessage + Environment.NewLine;
             lock (s_Lock)

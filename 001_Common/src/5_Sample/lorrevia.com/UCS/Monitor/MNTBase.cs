@@ -1,0 +1,34 @@
+using lorrevia.com.Bridge.Common;
+
+namespace lorrevia.com.UCS.Monitor
+{
+    /// <summary>
+    /// A monitor record sent to the UCS monitor
+    /// </summary>
+    public abstract class MNTBase
+    {
+        /// <summary>
+        /// Kind of record (the class name)
+        /// </summary>
+        public string RecordType
+        {
+            get { return GetType().Name; }
+        }
+
+        /// <summary>
+        /// When the record was committed (UTC, yyyyMMddHHmmssfff); empty until CommitData
+        /// </summary>
+        public string CommitTime { get; private set; } = string.Empty;
+
+        /// <summary>
+        /// Fixes the record before it is sent: stamps the commit time once
+        /// </summary>
+        public void CommitData()
+        {
+            if (CommitTime.Length == 0)
+            {
+                CommitTime = UTCDateTime.NowDateTime.SaveDateTimeWithMillisec;
+            }
+        }
+    }
+}
