@@ -35,6 +35,7 @@ namespace UCS.Tests
             Assert.Equal(2, tmpCount.Counts[719]);
             Assert.Equal(0, tmpCount.Counts[1]);
             Assert.Throws<UserException>(() => tmpCount.AddRecord(new bool[31 * 24]));
+            Assert.Equal(2, tmpCount.RecordCount);
         }
     }
 }

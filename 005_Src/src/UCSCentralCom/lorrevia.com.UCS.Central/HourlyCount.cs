@@ -56,11 +56,11 @@ namespace lorrevia.com.UCS.Central
         /// <param name="inBitOn">00:00:00 - 23:59:59(日本時間)に対するクライアントアクセス有無Bool配列</param>
         internal void AddRecord(Boolean [] inBitOn)
         {
-            RecordCount += 1;
             if (Counts.Length != inBitOn.Length)
 	        {
 		        throw new UserException("HourlyCount Bit Length Unmatch");
 	        }
+            RecordCount += 1;
             for (int i = 0; i < inBitOn.Length; i++)
             {
                 if (inBitOn[i])
