@@ -215,21 +215,6 @@ namespace lorrevia.com.UCS.Central
             get { return m_MonitorData; }
             set { m_MonitorData = value; }
         }
-
-        public UTCDateTime CreateTime
-        {
-            get { return m_CreateTime; }
-        }
-
-        public UTCDateTime UpdateTime
-        {
-            get { return m_UpdateTime; }
-        }
-
-        public int UpdateCount
-        {
-            get { return m_UpdateCount; }
-        }
         #endregion
     }
 }
