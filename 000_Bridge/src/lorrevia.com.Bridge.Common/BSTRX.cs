@@ -8,6 +8,7 @@ namespace lorrevia.com.Bridge.Common
     /// List of strings packed into one string.
     /// Plain: items joined by TAB, with \\ \t \r \n escaped.
     /// Base64Extension: each item as Base64 of its UTF-8 bytes, joined by ','.
+    /// An empty string decodes to no items (reading an item past the end gives an empty string).
     /// </summary>
     public class BSTRX : StringTable
     {
@@ -97,7 +98,11 @@ namespace lorrevia.com.Bridge.Common
 
         private static string[] DecodeBase64Extension(string inString)
         {
-            string[] tmpItems = (inString ?? string.Empty).Split(c_Base64Separator);
+            if (string.IsNullOrEmpty(inString))
+            {
+                return new string[0];
+            }
+            string[] tmpItems = inString.Split(c_Base64Separator);
             for (int i = 0; i < tmpItems.Length; i++)
             {
                 tmpItems[i] = Encoding.UTF8.GetString(Convert.FromBase64String(tmpItems[i]));
@@ -110,6 +115,10 @@ namespace lorrevia.com.Bridge.Common
             List<string> tmpItems = new List<string>();
             StringBuilder tmpItem = new StringBuilder();
             string tmpString = inString ?? string.Empty;
+            if (tmpString.Length == 0)
+            {
+                return tmpItems.ToArray();
+            }
 
             for (int i = 0; i < tmpString.Length; i++)
             {

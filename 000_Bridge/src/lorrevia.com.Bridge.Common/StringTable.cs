@@ -12,9 +12,12 @@ namespace lorrevia.com.Bridge.Common
             m_Items = inItems;
         }
 
+        /// <summary>
+        /// An item; an index past the end reads as an empty string
+        /// </summary>
         public string this[int inIndex]
         {
-            get { return m_Items[inIndex]; }
+            get { return inIndex >= m_Items.Length ? string.Empty : m_Items[inIndex]; }
             set { m_Items[inIndex] = value; }
         }
 
