@@ -239,8 +239,8 @@ CREATE TABLE C22T (
 CREATE TABLE C99T (
     C99000  nvarchar(100)  NOT NULL, -- MessageCustomizeID
     C99001  nvarchar(max)  NULL,     -- MessageCD
-    C99002  nchar(1)       NULL,     -- IsEnable
-    C99201  nvarchar(max)  NULL,     -- 
+    C99002  nvarchar(10)   NULL,     -- IsEnable (bool string); StatusUpdate writes a ConsoleStatusTypeCode int
+    C99201  nvarchar(max)  NULL,     -- Remarks (StatusUpdate, Base64Extension)
     C99301  nvarchar(max)  NULL,     -- Information
     C99901  nvarchar(17)   NULL,     -- CreateTime
     C99902  nvarchar(17)   NULL,     -- UpdateTime

@@ -539,7 +539,7 @@ namespace lorrevia.com.UCS.Central
                 lorrevia.com.Bridge.Common.BSTRX bsx1 = new lorrevia.com.Bridge.Common.BSTRX( value , lorrevia.com.Bridge.Common.BSTRX.StringStyle.PlainBase64Extension );
 
                 foreach( string itm in bsx1.Items ) {
-                    lorrevia.com.Bridge.Common.BSTRX bsx2 = new lorrevia.com.Bridge.Common.BSTRX( itm , lorrevia.com.Bridge.Common.BSTRX.StringStyle.Base64Extension );
+                    lorrevia.com.Bridge.Common.BSTRX bsx2 = new lorrevia.com.Bridge.Common.BSTRX( itm , lorrevia.com.Bridge.Common.BSTRX.StringStyle.Plain );
                     this.KeyDictionary.Add( bsx2[ 0 ] , bsx2[ 1 ] );
                 }
             }
