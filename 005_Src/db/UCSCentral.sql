@@ -363,8 +363,7 @@ CREATE TABLE J01T (
     J01001  nvarchar(100)  NULL,     -- NodeID
     J01002  int            NULL,     -- StatisticsMonitorType (StatisticsMonitorTypeCode)
     J01101  nvarchar(17)   NULL,     -- MonitorTime
-    J01201  nvarchar(max)  NULL,     -- StatisticsData
-    J01301  nvarchar(max)  NULL,     -- MonitorIDList
+    J01201  nvarchar(max)  NULL,     -- StatisticsData (BSTRX Base64Extension: the monitor-id list)
     J01901  nvarchar(17)   NULL,     -- CreateTime
     J01902  nvarchar(17)   NULL,     -- UpdateTime
     J01903  int            NULL,     -- UpdateCount

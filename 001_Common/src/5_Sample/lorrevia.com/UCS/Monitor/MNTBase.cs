@@ -8,6 +8,27 @@ namespace lorrevia.com.UCS.Monitor
     public abstract class MNTBase
     {
         /// <summary>
+        /// A record that is stamped when it is committed
+        /// </summary>
+        protected MNTBase()
+        {
+        }
+
+        /// <summary>
+        /// A sample of a node taken at inCommitTime (CommitData keeps that time)
+        /// </summary>
+        protected MNTBase(string inNodeID, UTCDateTime inCommitTime)
+        {
+            NodeID = inNodeID;
+            CommitTime = inCommitTime.SaveDateTimeWithMillisec;
+        }
+
+        /// <summary>
+        /// The node the sample was taken on
+        /// </summary>
+        public string NodeID { get; private set; } = string.Empty;
+
+        /// <summary>
         /// Kind of record (the class name)
         /// </summary>
         public string RecordType
@@ -16,7 +37,7 @@ namespace lorrevia.com.UCS.Monitor
         }
 
         /// <summary>
-        /// When the record was committed (UTC, yyyyMMddHHmmssfff); empty until CommitData
+        /// When the record was committed (UTC, yyyyMMddHHmmssfff; a sample: when it was taken); empty until CommitData
         /// </summary>
         public string CommitTime { get; private set; } = string.Empty;
 
