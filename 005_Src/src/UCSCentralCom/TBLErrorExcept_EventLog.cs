@@ -91,7 +91,7 @@ namespace lorrevia.com.UCS.Central
             }
         }
 
-        public TBLErrorExcept_EventLog() : base(TBLErrorExcept.ErrorExceptTypeCode.EventLog) {
+        public TBLErrorExcept_EventLog() : base(ErrorExceptTypeCode.EventLog) {
             SetErrorExceptValue();
             SetCallBack(GetErrorExceptValue);
         }

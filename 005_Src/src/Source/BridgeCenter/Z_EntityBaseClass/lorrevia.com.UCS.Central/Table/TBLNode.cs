@@ -471,7 +471,7 @@ namespace lorrevia.com.UCS.Central
                     SelectTag_EncodeString = String.Empty;
                     return;
                 }
-                SelectTag_EncodeString = value;
+                SelectTag_EncodeString = val[11];
             }
         }
 
