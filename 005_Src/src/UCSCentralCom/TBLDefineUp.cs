@@ -1,5 +1,3 @@
-using System;
-
 using lorrevia.com.Bridge.Common;
 using lorrevia.com.Bridge.DB;
 
@@ -37,7 +35,7 @@ namespace lorrevia.com.UCS.Central
         }
 
         /// <summary>
-        /// Records a change of a definition of the type that applies to the node, or (no node) to the nodes of the tags, or (neither) to the whole owner
+        /// Records a change of a definition of the type that applies to the node, or (no node) to the nodes of the tags (sorted, as SelectTags holds them), or (neither) to the whole owner
         /// </summary>
         public static void UpdateDefineUp(string inNodeID, string[] inSelectTags, UCSDBTransactionOwner inUCSDBTransactionOwner, DefineUpTypeCode inDefineUpType)
         {
@@ -46,16 +44,12 @@ namespace lorrevia.com.UCS.Central
                 doUpdateDefineUp(inNodeID, null, inUCSDBTransactionOwner, inDefineUpType);
                 return;
             }
-            if (inSelectTags == null || inSelectTags.Length == 0)
+            if (inSelectTags.Length == 0)
             {
                 doUpdateDefineUp(string.Empty, null, inUCSDBTransactionOwner, inDefineUpType);
                 return;
             }
-
-            // the same tags in any order are the same scope
-            string[] tmpTags = (string[])inSelectTags.Clone();
-            Array.Sort(tmpTags, (string inX, string inY) => string.Compare(inX, inY, false));
-            doUpdateDefineUp(string.Empty, new BSTRX(tmpTags).Plain, inUCSDBTransactionOwner, inDefineUpType);
+            doUpdateDefineUp(string.Empty, new BSTRX(inSelectTags).Plain, inUCSDBTransactionOwner, inDefineUpType);
         }
 
         /// <summary>
