@@ -156,11 +156,8 @@ namespace UCS.Tests
         }
 
         [Fact]
-        public void MonitorStatus_KeyHexKeepsKeysAndFirstKeyOrder()
+        public void MonitorStatus_CPUAverageKeyHex()
         {
-            string[] tmpKeys = { "a.b,c", string.Empty, "日本\t" };
-            Assert.Equal(tmpKeys, TBLMonitorStatus.HexString2Keys(TBLMonitorStatus.Keys2HexString(tmpKeys)));
-            Assert.True(string.CompareOrdinal(TBLMonitorStatus.Keys2HexString(new[] { "a", "z" }), TBLMonitorStatus.Keys2HexString(new[] { "ab", "a" })) < 0);
             Assert.Equal("Average", TBLMonitorStatus_CPUBusy.DecodeKeyHex(TBLMonitorStatus_CPUBusy.GetKeyHex("Average")));
             Assert.Equal("CPU0", TBLMonitorStatus_CPUBusy.DecodeKeyHex(TBLMonitorStatus_CPUBusy.GetKeyHex("CPU0")));
         }

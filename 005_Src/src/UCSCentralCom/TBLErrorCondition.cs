@@ -97,12 +97,7 @@ namespace lorrevia.com.UCS.Central
         #region Insert
         public void Insert(UCSDBTransactionOwner inUCSDBTransactionOwner)
         {
-            Insert(inUCSDBTransactionOwner, CommandTimeout);
-        }
-
-        public void Insert(UCSDBTransactionOwner inUCSDBTransactionOwner, int inCommandTimeout)
-        {
-            using (SqlCommand cmd = GetSQLCommand(InsertSQL(), inUCSDBTransactionOwner, inCommandTimeout))
+            using (SqlCommand cmd = GetSQLCommand(InsertSQL(), inUCSDBTransactionOwner))
             {
                 int UpCount = cmd.ExecuteNonQuery();
                 if (UpCount != 1)

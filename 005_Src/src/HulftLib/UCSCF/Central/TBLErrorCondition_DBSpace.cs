@@ -1,5 +1,6 @@
 using System.Data.SqlClient;
 using lorrevia.com.Bridge.Common;
+using lorrevia.com.LB4.Common;
 using lorrevia.com.UCS.Common;
 
 namespace lorrevia.com.UCS.Central
