@@ -94,6 +94,7 @@ namespace UCS.Tests
                 System.IO.File.Delete(TestINI.PathOf("BRGRestClient.ini"));
                 INIRestClient.Reload();
             }
+            Assert.Equal(60000, INIRestClient.ClientTimeoutMilliseconds);
         }
     }
 }

@@ -29,17 +29,5 @@ namespace UCS.Tests
             Assert.Equal(100, tmpAccessInfo.MaxPoolSize);
             Assert.Equal(15, tmpAccessInfo.ConnectionTimeoutSeconds);
         }
-
-        [Fact]
-        public void INIRestClient_TimeoutFromFileOrDefault()
-        {
-            System.IO.File.Delete(TestINI.PathOf("BRGRestClient.ini"));
-            INIRestClient.Reload();
-            Assert.Equal(60000, INIRestClient.ClientTimeoutMilliseconds);
-
-            TestINI.Write("BRGRestClient.ini", "ClientTimeoutMilliseconds=2500");
-            INIRestClient.Reload();
-            Assert.Equal(2500, INIRestClient.ClientTimeoutMilliseconds);
-        }
     }
 }

@@ -32,13 +32,13 @@ namespace UCS.Tests
             INIAgentENV.Reload();
         }
 
-        private JArray GetSentRecords()
+        private JArray GetSentRecords(string inOwnerCD = WebServerFixture.OwnerCD)
         {
             using (WebClient tmpClient = new WebClient())
             {
                 try
                 {
-                    return JArray.Parse(tmpClient.DownloadString("http://127.0.0.1:" + m_Server.Port.ToString() + "/api/monitor/" + WebServerFixture.OwnerCD));
+                    return JArray.Parse(tmpClient.DownloadString("http://127.0.0.1:" + m_Server.Port.ToString() + "/api/monitor/" + inOwnerCD));
                 }
                 catch (WebException)
                 {
@@ -86,11 +86,10 @@ namespace UCS.Tests
         public void NoOwner_SendsNothing()
         {
             WriteAgentENV(string.Empty, WebServerFixture.AgentPassword, m_Server.Port);
-            int tmpBefore = GetSentRecords().Count;
             NTServiceBase4UCSGrandService tmpService = new NTServiceBase4UCSGrandService("SVC" + GUID.GetGUID(), new UCSResource("UCSNTService"));
 
             Assert.Equal(AGTBase.MonitorResult.OK, tmpService.WriteMonitorDirect("not sent"));
-            Assert.Equal(tmpBefore, GetSentRecords().Count);
+            Assert.Empty(GetSentRecords(string.Empty));
         }
 
         [Fact]

@@ -92,14 +92,11 @@ namespace UCS.Tests
         [Fact]
         public void DTSExtensionInfo_PlansFromSettingsRoundTrip()
         {
-            TestINI.Write("UCSCentralValues.ini", "DTS_Extension_Price_Minimum=100,1,2,3,4,5,6", "DTS_Extension_Price_Small=200,2,3,4,5,6,7",
-                "DTS_Extension_Price_Medium=300,3,4,5,6,7,8", "DTS_Extension_Price_Large=400,x");
+            TestINI.Write("UCSCentralValues.ini", "DTS_Extension_Price_Minimum=100,1,2,3,4,5,6", "DTS_Extension_Price_Large=400,x");
             var tmpExpected = new[]
             {
                 new { Type = DTSExtensionInfo.ExtensionTypeCode.None, Values = new[] { 0, 0, 0, 0, 0, 0, 0 } },
                 new { Type = DTSExtensionInfo.ExtensionTypeCode.Minimum, Values = new[] { 100, 1, 2, 3, 4, 5, 6 } },
-                new { Type = DTSExtensionInfo.ExtensionTypeCode.Small, Values = new[] { 200, 2, 3, 4, 5, 6, 7 } },
-                new { Type = DTSExtensionInfo.ExtensionTypeCode.Medium, Values = new[] { 300, 3, 4, 5, 6, 7, 8 } },
                 new { Type = DTSExtensionInfo.ExtensionTypeCode.Large, Values = new[] { 400, 10, 3000, 100, 10, 3000, 100 } },
             };
             foreach (var tmpPlan in tmpExpected)

@@ -39,7 +39,7 @@ namespace lorrevia.com.Bridge.Common
         public static bool RegularExpression(string inValue, string inPattern, bool inIgnoreCase)
         {
             RegexOptions tmpOptions = inIgnoreCase ? RegexOptions.IgnoreCase : RegexOptions.None;
-            return Regex.IsMatch(inValue ?? string.Empty, "^(?:" + inPattern + ")$", tmpOptions);
+            return Regex.IsMatch(inValue ?? string.Empty, "\\A(?:" + inPattern + ")\\z", tmpOptions);
         }
 
         /// <summary>

@@ -20,38 +20,52 @@ namespace lorrevia.com.UCS.Agent
             NG_OtherError,
         }
 
-        #region Property
-        protected string OwnerCD { get; private set; }
-
-        protected BRGLogWriter BRGLogWriter { get; private set; }
-        #endregion
+        private readonly object m_Lock = new object();
+        private int m_InitializeCount = 0;
+        private string m_OwnerCD;
 
         #region Method
+        /// <summary>
+        /// Starts a use of the agent for the owner (one agent may be shared: each Initialize has its Finally)
+        /// </summary>
         public void Initialize(string inOwnerCD, BRGLogWriter inBRGLogWriter)
         {
-            OwnerCD = inOwnerCD;
-            BRGLogWriter = inBRGLogWriter;
+            lock (m_Lock)
+            {
+                m_OwnerCD = inOwnerCD;
+                m_InitializeCount++;
+            }
         }
 
         public void Finally()
         {
-            OwnerCD = null;
-            BRGLogWriter = null;
+            lock (m_Lock)
+            {
+                if (m_InitializeCount > 0 && --m_InitializeCount == 0)
+                {
+                    m_OwnerCD = null;
+                }
+            }
         }
 
         public MonitorResult Monitor(MNTBase[] inMNTBases)
         {
-            if (OwnerCD == null)
+            string tmpOwnerCD;
+            lock (m_Lock)
+            {
+                tmpOwnerCD = m_OwnerCD;
+            }
+            if (tmpOwnerCD == null)
             {
                 throw new UserException("Agent is not initialized");
             }
-            return doMonitor(inMNTBases);
+            return doMonitor(tmpOwnerCD, inMNTBases);
         }
 
         /// <summary>
-        /// Hands the records on
+        /// Hands the records of the owner on
         /// </summary>
-        protected abstract MonitorResult doMonitor(MNTBase[] inMNTBases);
+        protected abstract MonitorResult doMonitor(string inOwnerCD, MNTBase[] inMNTBases);
         #endregion
     }
 }

@@ -13,19 +13,20 @@ namespace lorrevia.com.UCS.Common
 
         public static int MonitorDirectRetryMaximumCount
         {
-            get
-            {
-                s_INIFile.Refresh();
-                return s_INIFile["MonitorDirectRetryMaximumCount"].GetIntSingleValue(3);
-            }
+            get { return GetIntValue("MonitorDirectRetryMaximumCount", 3); }
         }
 
         public static int MonitorDirectRetryWaitMilliSeconds
         {
-            get
+            get { return GetIntValue("MonitorDirectRetryWaitMilliSeconds", 1000); }
+        }
+
+        private static int GetIntValue(string inKey, int inDefault)
+        {
+            lock (s_INIFile)
             {
                 s_INIFile.Refresh();
-                return s_INIFile["MonitorDirectRetryWaitMilliSeconds"].GetIntSingleValue(1000);
+                return s_INIFile[inKey].GetIntSingleValue(inDefault);
             }
         }
     }

@@ -27,7 +27,7 @@ namespace lorrevia.com.UCS.WebAgent
         /// </summary>
         public bool EnableDirectMode { get; set; }
 
-        protected override MonitorResult doMonitor(MNTBase[] inMNTBases)
+        protected override MonitorResult doMonitor(string inOwnerCD, MNTBase[] inMNTBases)
         {
             if (!EnableDirectMode)
             {
@@ -38,7 +38,7 @@ namespace lorrevia.com.UCS.WebAgent
             {
                 try
                 {
-                    UCSResultInfo tmpResult = tmpClient.Post(c_MonitorUri + Uri.EscapeDataString(OwnerCD), new JsonMNTRecords(inMNTBases));
+                    UCSResultInfo tmpResult = tmpClient.Post(c_MonitorUri + Uri.EscapeDataString(inOwnerCD), new JsonMNTRecords(inMNTBases));
                     return tmpResult.HttpStatus == HttpStatusCode.OK ? MonitorResult.OK : MonitorResult.NG_OtherError;
                 }
                 catch (BRGRestException e)
