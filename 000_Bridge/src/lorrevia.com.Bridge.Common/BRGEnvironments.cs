@@ -13,12 +13,12 @@ namespace lorrevia.com.Bridge.Common
             get { return "BRG"; }
         }
 
+        /// <summary>
+        /// Environment of the system inSystemCD (every Bridge system reads the same INI folder)
+        /// </summary>
         public BRGEnvironments(string inSystemCD)
         {
-            SystemCD = inSystemCD;
         }
-
-        public string SystemCD { get; private set; }
 
         public string INIFileFolderPath
         {

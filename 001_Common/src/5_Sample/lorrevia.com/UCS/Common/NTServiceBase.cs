@@ -24,15 +24,12 @@ namespace lorrevia.com.UCS.Common
 
         protected NTServiceBase(string inSystemCD, ResourceBase inResourceBase)
         {
-            SystemCD = inSystemCD;
             MyResource = inResourceBase;
             BRGLogWriter = new BRGLogWriter(inSystemCD, inResourceBase);
         }
         #endregion
 
         #region Property
-        public string SystemCD { get; private set; }
-
         public BRGLogWriter BRGLogWriter { get; private set; }
 
         protected ResourceBase MyResource { get; private set; }

@@ -16,7 +16,6 @@ namespace lorrevia.com.UCS.Common
 
         protected ResourceBase(string inResourceName)
         {
-            ResourceName = inResourceName;
             string tmpPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resource", inResourceName + ".txt");
             foreach (string tmpLine in File.ReadAllLines(tmpPath, Encoding.UTF8))
             {
@@ -28,8 +27,6 @@ namespace lorrevia.com.UCS.Common
                 }
             }
         }
-
-        public string ResourceName { get; private set; }
 
         /// <summary>
         /// The message of the code with the values put in; an unknown code gives the code and the values
