@@ -2,4 +2,4 @@
 // ColumnKind: the TDS data type chosen for one result column.
 namespace SqlServerStandIn;
 
-public enum ColumnKind { TinyInt, SmallInt, Int, BigInt, Bit, Float, NVarChar, VarBinary }
+public enum ColumnKind { Int, BigInt, Float, NVarChar, VarBinary }

@@ -43,9 +43,6 @@ public sealed class ResultSet
         {
             case "bigint": return ColumnKind.BigInt;
             case "int": case "integer": return ColumnKind.Int;
-            case "smallint": return ColumnKind.SmallInt;
-            case "tinyint": return ColumnKind.TinyInt;
-            case "bit": return ColumnKind.Bit;
             case "float": case "real": case "decimal": case "numeric": case "money": case "smallmoney": return ColumnKind.Float;
             case "nvarchar": case "nchar": case "varchar": case "char": case "ntext": case "text": return ColumnKind.NVarChar;
             case "varbinary": case "binary": case "image": return ColumnKind.VarBinary;

@@ -1,5 +1,5 @@
 // Stand-in for Microsoft SQL Server (not the real product): speaks the part of TDS that System.Data.SqlClient uses and stores each database in SQLite. For the UCS libraries' tests and example only.
-// SqlRewriter: the few T-SQL to SQLite rewrites (table hints, TRUNCATE, N'' literals, owner-qualified tables, the schema script) and the PageControl cursor batch match.
+// SqlRewriter: the few T-SQL to SQLite rewrites (table hints, TRUNCATE, N'' literals, LIKE bracket escapes, owner-qualified tables, the schema script) and the PageControl cursor batch match.
 using System.Text;
 using System.Text.RegularExpressions;
 
@@ -12,6 +12,9 @@ public static class SqlRewriter
     static readonly Regex Truncate = new Regex(@"\btruncate\s+table\b", Opt);
     // owner.A01T: an identifier, a dot, a table named letter + two digits + T.
     static readonly Regex Owner = new Regex(@"(?<![\w.@#$\]])\[?([A-Za-z_][A-Za-z0-9_]*)\]?\.\[?[A-Za-z][0-9]{2}T\]?(?![\w])", Opt);
+    // A literal right after LIKE, and the T-SQL bracket escapes [%] [_] [[] inside it.
+    static readonly Regex LikeEnd = new Regex(@"\blike\s*$", Opt);
+    static readonly Regex Bracket = new Regex(@"\[([%_\[])\]");
     static readonly Regex Cursor = new Regex(
         @"^\s*DECLARE\s+@curRow\s+int\s+DECLARE\s+Select_Cur\s+cursor\s+SCROLL\s+READ_ONLY\s+FOR\s+(?<sel>.+?)\s+OPEN\s+Select_Cur\s+" +
         @"SET\s+@curRow\s*=\s*(?<start>-?\d+)\s+FETCH\s+ABSOLUTE\s+@curRow\s+FROM\s+Select_Cur\s+SET\s+@curRow\s*=\s*@curRow\s*\+\s*1\s+" +
@@ -72,6 +75,7 @@ public static class SqlRewriter
         {
             char c = s[i];
             int j;
+            string literal = null;
             if (c == '\'')
             {
                 if (part.Length > 0 && (part[part.Length - 1] == 'N' || part[part.Length - 1] == 'n')
@@ -79,6 +83,7 @@ public static class SqlRewriter
                 for (j = i + 1; j < s.Length; j++)
                     if (s[j] == '\'') { if (j + 1 < s.Length && s[j + 1] == '\'') j++; else break; }
                 j = Math.Min(j + 1, s.Length);
+                if (LikeEnd.IsMatch(part.ToString())) literal = EscapeLike(s.Substring(i, j - i));
             }
             else if (c == '-' && i + 1 < s.Length && s[i + 1] == '-')
             {
@@ -90,12 +95,16 @@ public static class SqlRewriter
             }
             else { part.Append(c); i++; continue; }
             Flush();
-            result.Append(s, i, j - i);
+            result.Append(literal ?? s.Substring(i, j - i));
             i = j;
         }
         Flush();
         return result.ToString();
     }
+
+    // SQLite's LIKE has no bracket escapes: [%] [_] become \% \_ with ESCAPE '\', and [[] a plain [.
+    static string EscapeLike(string literal) => !Bracket.IsMatch(literal) ? literal
+        : Bracket.Replace(literal.Replace("\\", "\\\\"), m => m.Groups[1].Value == "[" ? "[" : "\\" + m.Groups[1].Value) + " ESCAPE '\\'";
 
     static bool IsIdent(char c) => char.IsLetterOrDigit(c) || c == '_' || c == '@' || c == '#' || c == '$';
 }

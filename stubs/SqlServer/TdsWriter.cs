@@ -8,7 +8,7 @@ namespace SqlServerStandIn;
 
 public sealed class TdsWriter
 {
-    public const ushort DoneFinal = 0x00, DoneMore = 0x01, DoneError = 0x02, DoneInXact = 0x04, DoneCount = 0x10, DoneAttn = 0x20;
+    public const ushort DoneFinal = 0x00, DoneMore = 0x01, DoneError = 0x02, DoneCount = 0x10, DoneAttn = 0x20;
     public const ushort CmdSelect = 0xC1, CmdInsert = 0xC3, CmdDelete = 0xC4, CmdUpdate = 0xC5;
     // SQL_Latin1_General_CP1_CI_AS (LCID 0x0409, comparison flags, sort id 52).
     public static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
@@ -67,11 +67,8 @@ public sealed class TdsWriter
             UInt(0); UShort(0x0001); // user type, flags: nullable
             switch (rs.Kinds[i])
             {
-                case ColumnKind.TinyInt: Byte(0x26); Byte(1); break;
-                case ColumnKind.SmallInt: Byte(0x26); Byte(2); break;
                 case ColumnKind.Int: Byte(0x26); Byte(4); break;
                 case ColumnKind.BigInt: Byte(0x26); Byte(8); break;
-                case ColumnKind.Bit: Byte(0x68); Byte(1); break;
                 case ColumnKind.Float: Byte(0x6D); Byte(8); break;
                 case ColumnKind.NVarChar: Byte(0xE7); UShort(0xFFFF); Bytes(Collation); break;
                 case ColumnKind.VarBinary: Byte(0xA5); UShort(0xFFFF); break;
@@ -97,11 +94,8 @@ public sealed class TdsWriter
         if (v == null) { Byte(0); return; }
         switch (kind)
         {
-            case ColumnKind.TinyInt: Byte(1); Byte((int)AsLong(v)); break;
-            case ColumnKind.SmallInt: Byte(2); UShort((int)AsLong(v)); break;
             case ColumnKind.Int: Byte(4); UInt((uint)AsLong(v)); break;
             case ColumnKind.BigInt: Byte(8); ULong((ulong)AsLong(v)); break;
-            case ColumnKind.Bit: Byte(1); Byte(AsLong(v) != 0 ? 1 : 0); break;
             case ColumnKind.Float: Byte(8); ULong((ulong)BitConverter.DoubleToInt64Bits(AsDouble(v))); break;
         }
     }

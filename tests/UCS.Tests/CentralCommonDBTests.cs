@@ -43,6 +43,8 @@ namespace UCS.Tests
                 Assert.Equal(-42, DBControl.GetDBInt(SelectValue(tmpConnect, DBControl.SetDBInt(-42))));
                 Assert.Equal(tmpDate.DateTime, DBControl.GetDBUTCDateTime(SelectValue(tmpConnect, DBControl.SetDBUTCDateTime(tmpDate))).DateTime);
                 Assert.Equal("db-01.example,ü'", DBControl.GetDBBase64Extension(SelectValue(tmpConnect, DBControl.SetDBBase64Extension("db-01.example,ü'"))));
+                Assert.Equal(new[] { 1, 0, 0 }, new[] { "50%_off now", "50 off", "500ff" }.Select(t => DBControl.GetDBInt(SelectValue(tmpConnect,
+                    "case when " + DBControl.SetDBString(t) + " like " + DBControl.LikeSQL_DOS("50%_off*") + " then 1 else 0 end"))).ToArray());
 
                 object tmpNull = SelectValue(tmpConnect, DBControl.SetDBString_Null(string.Empty));
                 Assert.Equal("default", DBControl.GetDBString_Null(tmpNull, "default"));

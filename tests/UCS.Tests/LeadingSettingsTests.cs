@@ -67,9 +67,10 @@ namespace UCS.Tests
             Assert.Contains("ServiceNames=Spooler,W32Time,Dhcp", TestINI.Read("UCSServiceWatch.ini"));
 
             INIServiceWatch.ServiceNames = new[] { "Changed" };
+            TestINI.Write("UCSServiceWatch.ini", "ServiceNames=OnlyOne", "ServiceMonitorIntervalSeconds=45");
             INIServiceWatch.Reload();
-            Assert.True(INIServiceWatch.FindServiceName("DHCP"));
-            Assert.Equal(60, INIServiceWatch.ServiceMonitorIntervalSeconds);
+            Assert.Equal(new[] { "OnlyOne" }, INIServiceWatch.ServiceNames);
+            Assert.Equal(45, INIServiceWatch.ServiceMonitorIntervalSeconds);
 
             TestINI.Write("UCSServiceWatch.ini", "ServiceMonitorIntervalSeconds=90");
             INIServiceWatch.Refresh();

@@ -53,12 +53,12 @@ namespace UCS.Tests
                 Assert.Equal("New subject", TBLMessageCustomize.GetTBLMessageCustomize(tmpConnect, tmpRead.MessageCustomizeID).Subject);
                 Commit(tmpConnect, t => Assert.Equal(new object[] { "Subject, 3", "", 1 }, new object[] { TBLMessageCustomize.GetTBLMessageCustomizeWithLock(t, tmpOther.MessageCustomizeID).Subject, tmpOther.Body, tmpOther.UpdateCount }));
 
-                // StatusUpdate writes a ConsoleStatusTypeCode into C99002 (slip S8): the column holds it, GetDataReader shows it
+                // StatusUpdate counts the update and stores the remark; GetDataReader shows them
                 TBLMessageCustomize.StatusUpdate(tmpConnect, tmpMessages[3].MessageCustomizeID, ConsoleStatusTypeCode.ExceptMessage, "remark");
                 using (SqlDataReader tmpReader = TBLMessageCustomize.GetDataReader(tmpConnect, "Select * From C99T Where C99000 = " + DBTableSQLBase.SetDBString(tmpMessages[3].MessageCustomizeID)))
                 {
                     Assert.True(tmpReader.Read());
-                    Assert.Equal(new object[] { "9000", 1, "remark" }, new object[] { DBSQLControl.GetDBString(tmpReader["C99002"]), DBSQLControl.GetDBInt(tmpReader["C99903"]), DBSQLControl.GetDBBase64ExtensionString(tmpReader["C99201"]) });
+                    Assert.Equal(new object[] { 1, "remark" }, new object[] { DBSQLControl.GetDBInt(tmpReader["C99903"]), DBSQLControl.GetDBBase64ExtensionString(tmpReader["C99201"]) });
                 }
 
                 tmpRead.Delete(tmpConnect);

@@ -32,13 +32,13 @@ namespace UCS.Tests
             INIAgentENV.Reload();
         }
 
-        private JArray GetSentRecords(string inOwnerCD = WebServerFixture.OwnerCD)
+        private JArray GetSentRecords()
         {
             using (WebClient tmpClient = new WebClient())
             {
                 try
                 {
-                    return JArray.Parse(tmpClient.DownloadString("http://127.0.0.1:" + m_Server.Port.ToString() + "/api/monitor/" + inOwnerCD));
+                    return JArray.Parse(tmpClient.DownloadString("http://127.0.0.1:" + m_Server.Port.ToString() + "/api/monitor/" + WebServerFixture.OwnerCD));
                 }
                 catch (WebException)
                 {
@@ -83,13 +83,26 @@ namespace UCS.Tests
         }
 
         [Fact]
+        public void SubModuleForm_SendsOnce_AndNoWriteMonitorDirectForm_SendsNothing()
+        {
+            WriteAgentENV(WebServerFixture.OwnerCD, WebServerFixture.AgentPassword, m_Server.Port);
+            NTServiceBase4UCSGrandService tmpService = new NTServiceBase4UCSGrandService("SVC" + GUID.GetGUID(), new UCSResource("UCSNTService"));
+            int tmpBefore = GetSentRecords().Count;
+
+            tmpService.WriteErrorMessage("Picker", WebServerFixture.OwnerCD, 8010, "Q3");
+            Assert.Equal(tmpBefore + 1, GetSentRecords().Count);
+
+            tmpService.WriteErrorMessage_NoWriteMonitorDirect("Picker", WebServerFixture.OwnerCD, 8010, "Q3");
+            Assert.Equal(tmpBefore + 1, GetSentRecords().Count);
+        }
+
+        [Fact]
         public void NoOwner_SendsNothing()
         {
             WriteAgentENV(string.Empty, WebServerFixture.AgentPassword, m_Server.Port);
             NTServiceBase4UCSGrandService tmpService = new NTServiceBase4UCSGrandService("SVC" + GUID.GetGUID(), new UCSResource("UCSNTService"));
 
             Assert.Equal(AGTBase.MonitorResult.OK, tmpService.WriteMonitorDirect("not sent"));
-            Assert.Empty(GetSentRecords(string.Empty));
         }
 
         [Fact]

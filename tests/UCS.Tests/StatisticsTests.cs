@@ -52,9 +52,9 @@ namespace UCS.Tests
                 NewSample = (n, t, i, v) => new TBLStatisticsMonitor_CPUBusy(new MNTCPUBusy(n, t, i, s_Busy[v][0], (float)s_Busy[v][1], (float)s_Busy[v][2], s_Busy[v][3])) } },
             { "DiskBusy", new Case { SumType = typeof(TBLStatisticsSum_DiskBusy), Values = s_BusyValues, Expected = new object[] { 240000d, 5f, 90f, 32.5d }, SortKey = 1300,
                 NewSample = (n, t, i, v) => new TBLStatisticsMonitor_DiskBusy(new MNTDiskBusy(n, t, i, s_Busy[v][0], (float)s_Busy[v][1], (float)s_Busy[v][2], s_Busy[v][3])) } },
-            { "Custom1", new Case { SumType = typeof(TBLStatisticsSum_Custom1), Values = new[] { "WatchTimeMilliSeconds", "MinimumCustomValue", "MaximumCustomValue", "AverageCustomValue" },
-                Expected = new object[] { 240000d, 5f, 90f, 32.5f }, SortKey = 5000, Keys = "order|k1,k2,k3|keys A|k4,A", Decoded = "keys A",
-                NewSample = (n, t, i, v) => new TBLStatisticsMonitor_Custom1(new MNTCustom1(n, t, "k1", "k2", "k3", "k4", i, "keys " + i, "order", (float)s_Busy[v][1], (float)s_Busy[v][2], s_Busy[v][3], GraphTypeCode.Plain, s_Busy[v][0])) } },
+            { "Custom1", new Case { SumType = typeof(TBLStatisticsSum_Custom1), Values = new[] { "WatchTimeMilliSeconds", "MinimumCustomValue", "MaximumCustomValue", "AverageCustomValue", "GraphType" },
+                Expected = new object[] { 240000d, 5f, 90f, 32.5f, GraphTypeCode.Plain }, SortKey = 5000, Keys = "order|k1,k2,k3|keys A|k4,A", Decoded = "keys A",
+                NewSample = (n, t, i, v) => new TBLStatisticsMonitor_Custom1(new MNTCustom1(n, t, "k1", "k2", "k3", "k4", i, "keys " + i, "order", (float)s_Busy[v][1], (float)s_Busy[v][2], s_Busy[v][3], 0, s_Busy[v][0])) } },
             { "PhysicalMemory", new Case { SumType = typeof(TBLStatisticsSum_PhysicalMemory), Values = new[] { "WatchMinutes" }.Concat(s_UsedValues).ToArray(),
                 Expected = new object[] { 40d, 10f, 95f, 42.5d }, SortKey = 1100, Keys = "|||", Decoded = null, HasItems = false,
                 NewSample = (n, t, i, v) => new TBLStatisticsMonitor_PhysicalMemory(new MNTPhysicalMemory(n, t, s_Space[v][0], 1000, s_Space[v][1], s_Space[v][2], s_Space[v][3])) } },
@@ -192,6 +192,23 @@ namespace UCS.Tests
                 object[] tmpArguments = new object[] { tmpRow.Keys[2], tmpRow.Keys[3], null, null }.Take(tmpDecode == null ? 0 : tmpDecode.GetParameters().Length).ToArray();
                 tmpDecode?.Invoke(null, tmpArguments);
                 Assert.Equal(tmpCase.Decoded, tmpDecode == null ? null : string.Join("|", tmpArguments.Skip(2)));
+            }
+        }
+
+        [Fact]
+        public void Custom1_RateSample_IsSummedAsRate()
+        {
+            TBLOwner tmpOwner = m_Fixture.InsertOwner(SqlServerFixture.NewCD("D"), false);
+            string tmpNodeID = GUID.GetGUID();
+            using (UCSDBConnectOwner tmpConnect = new UCSDBConnectOwner(SqlServerFixture.AppName, tmpOwner))
+            {
+                Assert.True(Append(tmpConnect, new TBLStatisticsMonitor_Custom1(new MNTCustom1(tmpNodeID, Local(tmpOwner, 10, 5), "k1", "k2", "k3", "k4", "A", "keys A", "order", 5, 90, 1.8e6, 200, 60000))));
+                foreach (StatisticsSumTypeCode tmpSumType in new[] { StatisticsSumTypeCode.Hour, StatisticsSumTypeCode.Date })
+                {
+                    JxxConst tmpJxx = new JxxConst(tmpSumType);
+                    Assert.Equal(GraphTypeCode.Rate, Assert.Single(Select(tmpConnect, "Select * From " + tmpJxx.JxxT + " Where " + tmpJxx.Jxx001 + " = " + DBTableSQLBase.SetDBString(tmpNodeID),
+                        r => new TBLStatisticsSum_Custom1(tmpJxx, r).GraphType)));
+                }
             }
         }
 

@@ -26,13 +26,8 @@ namespace UCS.Tests
         private Process m_Process;
         private StringBuilder m_Errors = new StringBuilder();
 
+        /// <summary>Starts the stand-in with the two accounts ("ACCESSID=SECRET") and waits until it listens</summary>
         public WebServerFixture()
-            : this(OwnerCD + "\\#agent=" + AgentPassword, ManagerID + "=" + ManagerSecret)
-        {
-        }
-
-        /// <summary>Starts the stand-in with the accounts ("ACCESSID=SECRET") and waits until it listens (for a derived fixture)</summary>
-        protected WebServerFixture(params string[] inAccounts)
         {
             Port = GetFreePort();
             string tmpRoot = AppDomain.CurrentDomain.BaseDirectory;
@@ -44,7 +39,7 @@ namespace UCS.Tests
             string tmpDll = Path.Combine(tmpRoot, "stubs", "UCSWebServer", "bin", tmpConfiguration, "net10.0", "UCSWebServer.dll");
 
             StringBuilder tmpArguments = new StringBuilder("\"" + tmpDll + "\" --port " + Port.ToString());
-            foreach (string tmpAccount in inAccounts)
+            foreach (string tmpAccount in new[] { OwnerCD + "\\#agent=" + AgentPassword, ManagerID + "=" + ManagerSecret })
             {
                 tmpArguments.Append(" --account \"" + tmpAccount + "\"");
             }

@@ -74,8 +74,12 @@ namespace lorrevia.com.Bridge.Common
             m_LoadedText = ReadText();
         }
 
+        /// <summary>
+        /// The key's value in the file as it is now (null: no such key)
+        /// </summary>
         internal string GetValue(string inKey)
         {
+            Refresh();
             string tmpValue;
             return m_Values.TryGetValue(inKey, out tmpValue) ? tmpValue : null;
         }

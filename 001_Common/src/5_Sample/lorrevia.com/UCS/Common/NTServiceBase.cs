@@ -43,7 +43,7 @@ namespace lorrevia.com.UCS.Common
 
         public virtual void WriteErrorMessage(string inSubModule, string inOwnerCD, int inMessageCD, params string[] inMessageValues)
         {
-            WriteErrorMessage(inSubModule, inOwnerCD, MyResource, inMessageCD, inMessageValues);
+            BRGLogWriter.WriteLogMessage(BRGLogWriter.c_Error, GetPlace(inSubModule, inOwnerCD) + MyResource.GetMessage(inMessageCD, inMessageValues));
         }
 
         public virtual void WriteErrorMessage(string inSubModule, string inOwnerCD, ResourceBase inResource, int inMessageCD, params string[] inMessageValues)

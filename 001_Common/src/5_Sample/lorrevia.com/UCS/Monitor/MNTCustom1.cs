@@ -1,5 +1,4 @@
 using lorrevia.com.Bridge.Common;
-using lorrevia.com.UCS.Central;
 
 namespace lorrevia.com.UCS.Monitor
 {
@@ -23,7 +22,7 @@ namespace lorrevia.com.UCS.Monitor
             float inCustomValue_Minimum,
             float inCustomValue_Maximum,
             double inCustomValue_Total,
-            GraphTypeCode inGraphType,
+            int inGraphType,
             double inWatchMilliSeconds)
             : base(inNodeID, inCommitTime)
         {
@@ -92,9 +91,9 @@ namespace lorrevia.com.UCS.Monitor
         public double CustomValue_Total { get; private set; }
 
         /// <summary>
-        /// How the values are drawn
+        /// How the values are drawn, in the agent's code: 200 = a rate, anything else plain
         /// </summary>
-        public GraphTypeCode GraphType { get; private set; }
+        public int GraphType { get; private set; }
 
         /// <summary>
         /// Watch time in milliseconds
