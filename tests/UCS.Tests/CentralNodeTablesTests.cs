@@ -219,6 +219,8 @@ namespace UCS.Tests
                 Assert.Equal(new object[] { "Application", EventLogTypeCode.AuditSuccessString, 1001L, TBLErrorExcept.ErrorExceptLevelCode.Node, "*.log", "timeout", "db,web", TBLErrorExcept.ErrorExceptLevelCode.Tag },
                     new object[] { tmpReadEventLog.LogNamePattern, tmpReadEventLog.EntryType, tmpReadEventLog.MessageID, tmpReadEventLog.ErrorConditionLevel,
                         tmpReadTextLog.FileNamePattern, tmpReadTextLog.TextPattern, tmpReadTextLog.SelectTag_CSVString, tmpReadTextLog.ErrorConditionLevel });
+                TBLErrorExcept_TextLog tmpCopy = new TBLErrorExcept_TextLog(tmpReadTextLog.EncodeString);
+                Assert.Equal(new object[] { "timeout", "db,web", TBLErrorExcept.ErrorExceptLevelCode.Tag }, new object[] { tmpCopy.TextPattern, tmpCopy.SelectTag_CSVString, tmpCopy.ErrorConditionLevel });
 
                 // moving the except from the node to the tags records a change for both
                 Commit(tmpConnect, t =>
@@ -236,6 +238,10 @@ namespace UCS.Tests
                 Commit(tmpConnect, t => tmpReadTextLog.Delete(t));
                 Assert.Null(TBLErrorExcept.GetTBLErrorExcept(tmpConnect, tmpTextLog.ErrorExceptID));
                 Assert.Equal(new Dictionary<string, int> { { tmpNodeID + "/", 2 }, { "/db,web", 3 } }, DefineUps(tmpConnect, TBLDefineUp.DefineUpTypeCode.ErrorExcept));
+
+                // no node and no tag list (null) is a change of the whole owner
+                Commit(tmpConnect, t => TBLDefineUp.UpdateDefineUp(string.Empty, null, t, TBLDefineUp.DefineUpTypeCode.ErrorExcept));
+                Assert.Equal(1, DefineUps(tmpConnect, TBLDefineUp.DefineUpTypeCode.ErrorExcept)["/"]);
 
                 // a row of an unknown except type is refused
                 string tmpUnknownID = GUID.GetGUID();

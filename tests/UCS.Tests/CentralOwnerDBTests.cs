@@ -79,7 +79,7 @@ namespace UCS.Tests
                 Assert.Same(tmpOwnerB, tmpConnect.TBLOwner);
 
                 tmpConnect.ChangeOwner(tmpOwnerA);
-                using (SqlCommand tmpCommand = TBLBaseOwner.GetSQLCommand("Select D99001 From D99T", tmpConnect))
+                using (SqlCommand tmpCommand = TBLBaseOwner.GetSQLCommand("Select D99001 From [D99T]", tmpConnect))
                 {
                     Assert.Equal("A's A01T", DBControl.GetDBString(tmpCommand.ExecuteScalar()));
                 }

@@ -198,7 +198,7 @@ namespace lorrevia.com.UCS.Rest
                 {
                     List<BadRequest_Error> tmpList = new List<BadRequest_Error>();
 
-                    foreach (JsonBadRequestMember tmpMember in m_JsonErrorInfo.Errors)
+                    foreach (JsonBadRequestMember tmpMember in (m_JsonErrorInfo == null ? new JsonBadRequestMember[0] : m_JsonErrorInfo.Errors))
                     {
                         tmpList.Add(new BadRequest_Error(m_BRGResultInfo, tmpMember));
                     }

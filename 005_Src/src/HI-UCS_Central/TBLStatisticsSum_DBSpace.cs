@@ -291,7 +291,7 @@ namespace lorrevia.com.UCS.Central
                     return 100;
                 }
 
-                return this.AverageUsedBytes * 100 / this.MaximumBytes;
+                return this.AverageUsedBytes * 100D / this.MaximumBytes;
             }
         }
 
@@ -340,7 +340,7 @@ namespace lorrevia.com.UCS.Central
                     return 0;
                 }
 
-                return this.AverageFreeSpaceBytes * 100 / this.MaximumBytes;
+                return this.AverageFreeSpaceBytes * 100D / this.MaximumBytes;
             }
         }
 

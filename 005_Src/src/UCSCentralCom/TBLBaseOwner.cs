@@ -13,9 +13,9 @@ namespace lorrevia.com.UCS.Central
     public class TBLBaseOwner : DBTableSQLBase
     {
         /// <summary>
-        /// A table name (a letter, two digits, T) that is not already qualified
+        /// A table name (a letter, two digits, T; or one in square brackets) that is not already qualified
         /// </summary>
-        private static readonly Regex s_TableName = new Regex(@"(?<![\w.@#$\]])([A-Za-z][0-9]{2}[Tt])\b", RegexOptions.CultureInvariant);
+        private static readonly Regex s_TableName = new Regex(@"(?<![\w.@#$\[\]])(\[[A-Za-z][0-9]{2}[Tt]\]|[A-Za-z][0-9]{2}[Tt]\b)", RegexOptions.CultureInvariant);
 
         protected TBLBaseOwner()
         {

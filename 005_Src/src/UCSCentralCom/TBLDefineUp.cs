@@ -44,7 +44,7 @@ namespace lorrevia.com.UCS.Central
                 doUpdateDefineUp(inNodeID, null, inUCSDBTransactionOwner, inDefineUpType);
                 return;
             }
-            if (inSelectTags.Length == 0)
+            if (inSelectTags == null || inSelectTags.Length == 0)
             {
                 doUpdateDefineUp(string.Empty, null, inUCSDBTransactionOwner, inDefineUpType);
                 return;

@@ -82,6 +82,7 @@ namespace lorrevia.com.UCS.Central
 			List<TBLEndpoint>
 			aTBLEndpoint = new List<TBLEndpoint>();
 
+			using (incmd)
 			using (SqlDataReader
 			inSqlReader = incmd.ExecuteReader())
 			{
@@ -167,6 +168,7 @@ namespace lorrevia.com.UCS.Central
 		//TBLEndpoint取得処理
 		private static TBLEndpoint doGetTBLEndpoint(SqlCommand incmd)
 		{
+			using (incmd)
 			using (SqlDataReader
 			inSqlReader = incmd.ExecuteReader())
 			{

@@ -106,6 +106,7 @@ namespace lorrevia.com.UCS.Central
 		//
 		private static TBLNodeINIFile[] doGetTBLNodeINIFiles(SqlCommand incmd) {
 			List<TBLNodeINIFile> v_List = new List<TBLNodeINIFile>();
+			using(incmd)
 			using(SqlDataReader dr = incmd.ExecuteReader()) {
 				while(dr.Read()) {
 					TBLNodeINIFile v_TBLNodeINIFile = new TBLNodeINIFile(dr);
@@ -181,6 +182,7 @@ namespace lorrevia.com.UCS.Central
 		}
 		//
 		private static TBLNodeINIFile doGetTBLNodeINIFile(SqlCommand incmd) {
+			using(incmd)
 			using(SqlDataReader sqlReader = incmd.ExecuteReader()) {
 				if(sqlReader.HasRows == false) {
 					return(null);				//NULLを返却

@@ -57,6 +57,7 @@ namespace lorrevia.com.UCS.Central
         {
             List<TBLSharedDB> vTBLSharedDBs = new List<TBLSharedDB>();
 
+            using (incmd)
             using (SqlDataReader reader = incmd.ExecuteReader())
             {
                 while (reader.Read() == true)
@@ -139,6 +140,7 @@ namespace lorrevia.com.UCS.Central
         //=================================================================
         private static TBLSharedDB doGetTBLSharedDB(SqlCommand incmd)
         {
+            using (incmd)
             using (SqlDataReader reader = incmd.ExecuteReader())
             {
                 if (reader.HasRows == false)

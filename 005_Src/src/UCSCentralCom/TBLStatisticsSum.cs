@@ -176,14 +176,21 @@ namespace lorrevia.com.UCS.Central
         public void Update(UCSDBTransactionOwner inUCSDBTransactionOwner)
         {
             int tmpUpCount = m_UpdateCount;
-            using (SqlCommand cmd = GetSQLCommand(UpdateSQL(tmpUpCount), inUCSDBTransactionOwner))
+            try
             {
-                int UpCount = cmd.ExecuteNonQuery();
-                if (UpCount != 1)
+                using (SqlCommand cmd = GetSQLCommand(UpdateSQL(tmpUpCount), inUCSDBTransactionOwner))
                 {
-                    m_UpdateCount = tmpUpCount;
-                    throw new SQLNonQueryException("Update Error : UpCount=" + UpCount.ToString());
+                    int UpCount = cmd.ExecuteNonQuery();
+                    if (UpCount != 1)
+                    {
+                        throw new SQLNonQueryException("Update Error : UpCount=" + UpCount.ToString());
+                    }
                 }
+            }
+            catch
+            {
+                m_UpdateCount = tmpUpCount;
+                throw;
             }
         }
 

@@ -100,6 +100,7 @@ namespace lorrevia.com.UCS.Central
             SqlCommand inCmd)
         {
             List<TBLMonitorInstance> wList = new List<TBLMonitorInstance>();
+            using (inCmd)
             using (SqlDataReader wDBReader = inCmd.ExecuteReader())
             {
                 while (wDBReader.Read())
@@ -198,6 +199,7 @@ namespace lorrevia.com.UCS.Central
         private static TBLMonitorInstance doGetTBLMonitorInstance(
             SqlCommand inCmd)
         {
+            using (inCmd)
             using (SqlDataReader wDBReader = inCmd.ExecuteReader())
             {
                 if (!wDBReader.HasRows)

@@ -67,7 +67,7 @@ namespace lorrevia.com.UCS.Central
             get
             {
                 if (MaximumBytes < UsedBytes) return 100;   // ex) maximum:1024KB used:2048KB
-                return (UsedBytes * 100) / MaximumBytes;
+                return (UsedBytes * 100D) / MaximumBytes;
             }
         }
 
@@ -90,7 +90,7 @@ namespace lorrevia.com.UCS.Central
             get
             {
                 if (MaximumBytes < UsedBytes) return 0;     // ex) maximum:1024KB used:2048KB
-                return (FreeSpaceBytes * 100) / MaximumBytes;
+                return (FreeSpaceBytes * 100D) / MaximumBytes;
             }
         }
 

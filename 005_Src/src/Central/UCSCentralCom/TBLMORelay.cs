@@ -34,6 +34,7 @@ namespace lorrevia.com.UCS.Central
 		private static TBLMORelay[] doGetTBLMORelays(SqlCommand incmd)
 		{
 			List<TBLMORelay> recordsList = new List<TBLMORelay>();
+			using (incmd)
 			using (SqlDataReader sqlReader = incmd.ExecuteReader())
 			{
 				while(sqlReader.Read())
@@ -70,6 +71,7 @@ namespace lorrevia.com.UCS.Central
 
 		private static TBLMORelay doGetTBLMORelay(SqlCommand incmd)
 		{
+			using (incmd)
 			using (SqlDataReader sqlReader = incmd.ExecuteReader())
 			{
 				if (sqlReader.HasRows == false)
@@ -118,7 +120,12 @@ namespace lorrevia.com.UCS.Central
 				return m_OwnerID;
 			}
 		}
-		public string OwnerCD { get; set; }
+		private string m_OwnerCD;
+		public string OwnerCD
+		{
+			get { return m_OwnerCD; }
+			set { m_OwnerCD = value; m_OwnerID = null; }
+		}
 		public string NodeID { get; set; }
 		public UTCDateTime CreateTime { get; private set; }
 		public UTCDateTime UpdateTime { get; private set; }

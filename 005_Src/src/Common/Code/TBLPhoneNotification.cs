@@ -30,6 +30,7 @@ namespace lorrevia.com.UCS.Central
         private static TBLPhoneNotification[] doGetTBLPhoneNotifications(SqlCommand incmd)
         {
             List<TBLPhoneNotification> retlist = new List<TBLPhoneNotification>();
+            using (incmd)
             using (SqlDataReader sqlReader = incmd.ExecuteReader())
             {
                 while (sqlReader.Read())
@@ -74,6 +75,7 @@ namespace lorrevia.com.UCS.Central
         }
         private static TBLPhoneNotification doGetTBLPhoneNotification(SqlCommand incmd)
         {
+            using (incmd)
             using (SqlDataReader sqlReader = incmd.ExecuteReader())
             {
                 if (!sqlReader.HasRows) return null;

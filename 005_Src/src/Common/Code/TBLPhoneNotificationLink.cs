@@ -30,6 +30,7 @@ namespace lorrevia.com.UCS.Central
         private static TBLPhoneNotificationLink[] doGetTBLPhoneNotificationLinks(SqlCommand incmd)
         {
             List<TBLPhoneNotificationLink> retlist = new List<TBLPhoneNotificationLink>();
+            using (incmd)
             using (SqlDataReader sqlReader = incmd.ExecuteReader())
             {
                 while (sqlReader.Read())
@@ -74,6 +75,7 @@ namespace lorrevia.com.UCS.Central
         }
         private static TBLPhoneNotificationLink doGetTBLPhoneNotificationLink(SqlCommand incmd)
         {
+            using (incmd)
             using (SqlDataReader sqlReader = incmd.ExecuteReader())
             {
                 if (!sqlReader.HasRows) return null;

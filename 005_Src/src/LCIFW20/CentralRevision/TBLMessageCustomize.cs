@@ -53,6 +53,7 @@ namespace lorrevia.com.UCS.Central
         private static TBLMessageCustomize[] doGetTBLMessageCustomizes(SqlCommand incmd)
         {
             List<TBLMessageCustomize> ltbls = new List<TBLMessageCustomize>();
+            using (incmd)
             using (SqlDataReader linreader = incmd.ExecuteReader())
             {
                 while (linreader.Read())
@@ -117,6 +118,7 @@ namespace lorrevia.com.UCS.Central
         }
         private static TBLMessageCustomize doGetTBLMessageCustomize(SqlCommand incmd)
         {
+            using (incmd)
             using (SqlDataReader linreader = incmd.ExecuteReader())
             {
                 if (!linreader.HasRows)

@@ -57,6 +57,7 @@ namespace lorrevia.com.UCS.Central
         private static TBLNodePriceJunction[] doGetTBLNodePriceJunctions(SqlCommand incmd)
         {
             List<TBLNodePriceJunction> lst = new List<TBLNodePriceJunction>();
+            using (incmd)
             using (SqlDataReader sdr = incmd.ExecuteReader())
             {
                 while (sdr.Read())
@@ -108,6 +109,7 @@ namespace lorrevia.com.UCS.Central
         //プライベート
         private static TBLNodePriceJunction doGetTBLNodePriceJunction(SqlCommand incmd)
         {
+            using (incmd)
             using (SqlDataReader sdr = incmd.ExecuteReader())
             {
                 if (!sdr.HasRows)

@@ -112,6 +112,7 @@ namespace lorrevia.com.UCS.Central
 		private static TBLErrorExcept[] doGetTBLErrorExcepts(SqlCommand incmd)
 		{
 			System.Collections.Generic.List<TBLErrorExcept> pCollection = new System.Collections.Generic.List<TBLErrorExcept>();
+			using (incmd)
 			using (SqlDataReader sqlReader = incmd.ExecuteReader())
 			{
 				while (sqlReader.Read())
@@ -166,6 +167,7 @@ namespace lorrevia.com.UCS.Central
 		}
 		private static TBLErrorExcept doGetTBLErrorExcept(System.Data.SqlClient.SqlCommand incmd)
 		{
+			using (incmd)
 			using (SqlDataReader sqlReader = incmd.ExecuteReader())
 			{
 				if (!sqlReader.HasRows)
@@ -368,7 +370,7 @@ namespace lorrevia.com.UCS.Central
 			get
 			{
 				m_GetErrorExceptValue();
-				BSTRX outEncodeString = new BSTRX(10);
+				BSTRX outEncodeString = new BSTRX(11);
 				outEncodeString[0] = m_ErrorExceptID;
 				outEncodeString[1] = m_NodeID;
 				outEncodeString[2] = m_IsEnable.ToString();
@@ -379,6 +381,7 @@ namespace lorrevia.com.UCS.Central
 				outEncodeString[7] = m_CreateTime.SaveDateTimeWithMillisec;
 				outEncodeString[8] = m_UpdateTime.SaveDateTimeWithMillisec;
 				outEncodeString[9] = m_UpdateCount.ToString();
+				outEncodeString[10] = SelectTag_EncodeString;
 				return outEncodeString.Base64Extension;
 			}
 			set
@@ -395,6 +398,7 @@ namespace lorrevia.com.UCS.Central
 				m_CreateTime = new UTCDateTime(pEncodeString[7]);
 				m_UpdateTime = new UTCDateTime(pEncodeString[8]);
 				m_UpdateCount = Int32.Parse(pEncodeString[9]);
+				SelectTag_EncodeString = pEncodeString[10];
 			}
 		}
 		public String ErrorExceptID				//A21000 ErrorExcept Key

@@ -93,6 +93,7 @@ namespace lorrevia.com.UCS.Central
         {
             // 使用開始----
             ArrayList TBLOwnerArray = new ArrayList();
+            using (incmd)
             using (SqlDataReader Reader = incmd.ExecuteReader())
             {
                 while (Reader.Read())
@@ -135,6 +136,7 @@ namespace lorrevia.com.UCS.Central
         private static TBLOwner doGetTBLOwner(SqlCommand incmd)
         {
             // 使用開始----
+            using (incmd)
             using (SqlDataReader Reader = incmd.ExecuteReader())
             {
                 if (Reader.HasRows == false)

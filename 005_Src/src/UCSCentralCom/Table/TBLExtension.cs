@@ -74,6 +74,7 @@ namespace lorrevia.com.UCS.Central
 
             System.Collections.Generic.List<TBLExtension> lst = new System.Collections.Generic.List<TBLExtension>();
 
+            using( incmd )
             using( System.Data.SqlClient.SqlDataReader rd = incmd.ExecuteReader() ) {
 
                 while( rd.Read() ) {
@@ -174,6 +175,7 @@ namespace lorrevia.com.UCS.Central
         /// <returns>TBLExtension</returns>
         private static TBLExtension doGetTBLExtension( System.Data.SqlClient.SqlCommand incmd ) {
 
+            using( incmd )
             using( System.Data.SqlClient.SqlDataReader rd = incmd.ExecuteReader() ) {
 
                 if( rd.HasRows == false ) {

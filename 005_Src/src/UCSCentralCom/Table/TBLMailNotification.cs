@@ -73,6 +73,7 @@ namespace lorrevia.com.UCS.Central
 
             System.Collections.Generic.List<TBLMailNotification> lst = new System.Collections.Generic.List<TBLMailNotification>();
 
+            using( incmd )
             using( System.Data.SqlClient.SqlDataReader rd = incmd.ExecuteReader() ) {
 
                 while( rd.Read() ) {
@@ -173,6 +174,7 @@ namespace lorrevia.com.UCS.Central
         /// <returns>TBLMailNotification</returns>
         private static TBLMailNotification doGetTBLMailNotification( System.Data.SqlClient.SqlCommand incmd ) {
 
+            using( incmd )
             using( System.Data.SqlClient.SqlDataReader rd = incmd.ExecuteReader() ) {
 
                 if( rd.HasRows == false ) {

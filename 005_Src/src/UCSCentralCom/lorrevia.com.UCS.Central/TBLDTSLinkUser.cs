@@ -69,6 +69,7 @@ namespace lorrevia.com.UCS.Central
         {
             List<TBLDTSLinkUser> ls = new List<TBLDTSLinkUser>();
 
+            using (incmd)
             using (SqlDataReader rd = incmd.ExecuteReader())
             {
                 while (rd.Read())
@@ -183,6 +184,7 @@ namespace lorrevia.com.UCS.Central
 
         static TBLDTSLinkUser doGetTBLDTSLinkUser(SqlCommand incmd)
         {
+            using (incmd)
             using (SqlDataReader rd = incmd.ExecuteReader())
             {
                 if (!rd.HasRows)

@@ -69,6 +69,7 @@ namespace lorrevia.com.UCS.Central
 
         private static TBLDTSDataset doGetTBLDTSDataset(SqlCommand incmd)
         {
+            using (incmd)
             using (SqlDataReader reader = incmd.ExecuteReader())
             {
                 if (!reader.HasRows)
@@ -86,6 +87,7 @@ namespace lorrevia.com.UCS.Central
         private static TBLDTSDataset[] doGetTBLDTSDatasets(SqlCommand incmd)
         {
             List<TBLDTSDataset> list = new List<TBLDTSDataset>();
+            using (incmd)
             using (SqlDataReader reader = incmd.ExecuteReader())
             {
                 while (reader.Read())

@@ -108,6 +108,7 @@ namespace lorrevia.com.UCS.Central
 		{
 			List<TBLNotificationRoute> lst_works = new List<TBLNotificationRoute>();
 
+			using (incmd)
 			using (SqlDataReader _reader = incmd.ExecuteReader())
 			{
 				while (_reader.Read())
@@ -226,6 +227,7 @@ namespace lorrevia.com.UCS.Central
 		/// <exception cref="ExceptionDBInvalidOperation">SqlDataReader列抽出エラー</exception>
 		private static TBLNotificationRoute doGetTBLNotificationRoute(SqlCommand incmd)
 		{
+			using (incmd)
 			using (SqlDataReader _reader = incmd.ExecuteReader())
 			{
 				if (!_reader.HasRows)

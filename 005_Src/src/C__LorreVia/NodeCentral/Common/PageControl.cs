@@ -15,6 +15,7 @@ namespace lorrevia.com.UCS.Central
 			if (inReadCount < 1)
 			{
 				startRowNumber = 0;		//	該当行なしに決定
+				endRowNumber = 0;
 			}
 
 			//	<-1->		暗黙のカーソル内の操作（カーソルを作成した日時以前のデータがその中の位置により追加される）								 

@@ -38,6 +38,7 @@ public static TBLMailNotificationLink[] GetTBLMailNotificationLinks ( string inS
 private static TBLMailNotificationLink[] doGetTBLMailNotificationLinks ( SqlCommand incmd  )
 {
 	List<TBLMailNotificationLink> outRows = new List<TBLMailNotificationLink> ( ) ; 
+	using ( incmd )
 	using ( SqlDataReader sqlReader = incmd.ExecuteReader ( ) ) {
 		while ( sqlReader.Read ( ) ) {
 			TBLMailNotificationLink outRow = new TBLMailNotificationLink ( sqlReader ) ;
@@ -79,6 +80,7 @@ public static TBLMailNotificationLink GetTBLMailNotificationLinkWithLock ( UCSDB
 
 private static TBLMailNotificationLink doGetTBLMailNotificationLink ( SqlCommand incmd )
 {
+	using ( incmd )
 	using ( SqlDataReader sqlReader = incmd.ExecuteReader ( ) )
 	{
 		if ( ! sqlReader.HasRows )		

@@ -37,6 +37,7 @@ public static TBLMailNotificationOnDemand[] GetTBLMailNotificationOnDemands ( st
 private static TBLMailNotificationOnDemand[] doGetTBLMailNotificationOnDemands ( SqlCommand incmd  )
 {
 	List<TBLMailNotificationOnDemand> outRows = new List<TBLMailNotificationOnDemand> ( ) ; 
+	using ( incmd )
 	using ( SqlDataReader sqlReader = incmd.ExecuteReader ( ) ) {
 		while ( sqlReader.Read ( ) ) {
 			TBLMailNotificationOnDemand outRow = new TBLMailNotificationOnDemand ( sqlReader ) ;
@@ -101,6 +102,7 @@ public static TBLMailNotificationOnDemand GetTBLMailNotificationOnDemandWithLock
 
 private static TBLMailNotificationOnDemand doGetTBLMailNotificationOnDemand ( SqlCommand incmd )
 {
+	using ( incmd )
 	using ( SqlDataReader sqlReader = incmd.ExecuteReader ( ) )
 	{
 		if ( ! sqlReader.HasRows )		

@@ -35,6 +35,7 @@ namespace lorrevia.com.UCS.Central
 		private static TBLPhoneHistory[] doGetTBLPhoneHistorys(SqlCommand incmd)
 		{
 			List<TBLPhoneHistory> ltblphonehistory = new List<TBLPhoneHistory>();
+			using (incmd)
 			using (SqlDataReader dr = incmd.ExecuteReader())
 			{
 				while (dr.Read())
@@ -78,6 +79,7 @@ namespace lorrevia.com.UCS.Central
 
 		private static TBLPhoneHistory doGetTBLPhoneHistory(SqlCommand incmd)
 		{
+			using (incmd)
 			using (SqlDataReader dr = incmd.ExecuteReader())
 			{
 				if (!dr.HasRows)

@@ -37,8 +37,8 @@ namespace lorrevia.com.UCS.Central
         }
         public void Commit()
         {
-            m_IsCommited = true;
             this.m_Transaction.Commit();
+            m_IsCommited = true;
         }
         public void Rollback()
         {

@@ -73,6 +73,7 @@ namespace lorrevia.com.UCS.Central
         private static TBLNode[] doGetTBLNodes(SqlCommand incmd)
         {
             List<TBLNode> lst = new List<TBLNode>();
+            using (incmd)
             using (SqlDataReader rdr = incmd.ExecuteReader())
             {
                 while (rdr.Read())
@@ -166,6 +167,7 @@ namespace lorrevia.com.UCS.Central
 
         private static TBLNode doGetTBLNode(SqlCommand incmd)
         {
+            using (incmd)
             using (SqlDataReader rdr = incmd.ExecuteReader())
             {
                 if (rdr.HasRows == false)
@@ -651,7 +653,7 @@ namespace lorrevia.com.UCS.Central
                 m_NodeName = val[0];
                 NodeTypeCode nodeTypeCode = (NodeTypeCode)Int32.Parse(val[1]);
                 m_Remarks = val[5];
-                if (((StringTable)val).Items.Length < 9)
+                if (((StringTable)val).Items.Length < 12)
                 {
                     m_IsEnablePutMessages = true;
                 }
