@@ -10,7 +10,7 @@ namespace UCS.Tests
 {
     /// <summary>
     /// Starts the SQL Server stand-in (stubs/SqlServer) on a free loopback port with a fresh data folder and the
-    /// schema 005_Src/db/UCSCentral.sql, and points the common DB settings at it; kills it on Dispose.
+    /// schema db/UCSCentral.sql, and points the common DB settings at it; kills it on Dispose.
     /// DB tests join the collection "SqlServer"; no other test may touch UCSDBConnectCommon (its settings are read once).
     /// </summary>
     public sealed class SqlServerFixture : IDisposable
@@ -28,7 +28,7 @@ namespace UCS.Tests
             m_DataFolder = Path.Combine(Path.GetTempPath(), "ucs-sqlserver-" + Guid.NewGuid().ToString("N"));
 
             ProcessStartInfo tmpStart = new ProcessStartInfo("dotnet",
-                "\"" + tmpDll + "\" --port 0 --data \"" + m_DataFolder + "\" --schema \"" + Path.Combine(tmpRoot, "005_Src", "db", "UCSCentral.sql") + "\"");
+                "\"" + tmpDll + "\" --port 0 --data \"" + m_DataFolder + "\" --schema \"" + Path.Combine(tmpRoot, "db", "UCSCentral.sql") + "\"");
             tmpStart.UseShellExecute = false;
             tmpStart.RedirectStandardOutput = true;
             tmpStart.RedirectStandardError = true;
