@@ -12,18 +12,18 @@ namespace lorrevia.com.UCS.Common
 	/// </summary>
 	internal class MonitorDirect : DisposeBase
 	{
-		private const int USC_NT_WARNING_MONITOR_DIRECT_RETRY_MESSAGE = 8000;
-		private const int USC_NT_ERROR_MONITOR_DIRECT_NG_OTHER_ERROR_MESSAGE = 8010;
-		private const int USC_NT_ERROR_MONITOR_DIRECT_NG_READ_TIMEOUT_MESSAGE = 8100;
-		private const int USC_NT_ERROR_MONITOR_DIRECT_NG_SERVER_SYSTEM_ERROR_MESSAGE = 8200;
-		private const int USC_NT_CRITICAL_INCLUDE_EXCEPTION_MESSAGE = 9999;
+		private const int UCS_NT_WARNING_MONITOR_DIRECT_RETRY_MESSAGE = 8000;
+		private const int UCS_NT_ERROR_MONITOR_DIRECT_NG_OTHER_ERROR_MESSAGE = 8010;
+		private const int UCS_NT_ERROR_MONITOR_DIRECT_NG_READ_TIMEOUT_MESSAGE = 8100;
+		private const int UCS_NT_ERROR_MONITOR_DIRECT_NG_SERVER_SYSTEM_ERROR_MESSAGE = 8200;
+		private const int UCS_NT_CRITICAL_INCLUDE_EXCEPTION_MESSAGE = 9999;
 
 		private static AGTWebAgent s_AGTWebAgent;
 		private NTServiceBase m_NTServiceBase;
 		private AGTBase m_AGTBase;
 		private UCSResource m_UCSResource;
 
-		internal static AGTWebAgent ATGWebAgent
+		internal static AGTWebAgent AGTWebAgent
 		{
 			get
 			{
@@ -77,45 +77,45 @@ namespace lorrevia.com.UCS.Common
 		{
 			MNTBase[] mntbases = new MNTBase[] { new MNTErrorMessage(WatcherTypeCode.NTService, inMessage) };
 
-			AGTBase.MonitorResult reult = doWriteMonitor(mntbases);
-			if (reult == AGTBase.MonitorResult.OK)
+			AGTBase.MonitorResult result = doWriteMonitor(mntbases);
+			if (result == AGTBase.MonitorResult.OK)
 			{
 				return AGTBase.MonitorResult.OK;
 			}
-			else if (reult == AGTBase.MonitorResult.NG_ReadTimeOut)
+			else if (result == AGTBase.MonitorResult.NG_ReadTimeOut)
 			{
-				m_NTServiceBase.BRGLogWriter.WriteLogErrorMessage(UCSResource, USC_NT_ERROR_MONITOR_DIRECT_NG_READ_TIMEOUT_MESSAGE, inMessage);
+				m_NTServiceBase.BRGLogWriter.WriteLogErrorMessage(UCSResource, UCS_NT_ERROR_MONITOR_DIRECT_NG_READ_TIMEOUT_MESSAGE, inMessage);
 				return AGTBase.MonitorResult.NG_ReadTimeOut;
 			}
-			else if (reult == AGTBase.MonitorResult.NG_ServerSystemError)
+			else if (result == AGTBase.MonitorResult.NG_ServerSystemError)
 			{
-				m_NTServiceBase.BRGLogWriter.WriteLogErrorMessage(UCSResource, USC_NT_ERROR_MONITOR_DIRECT_NG_SERVER_SYSTEM_ERROR_MESSAGE, inMessage);
+				m_NTServiceBase.BRGLogWriter.WriteLogErrorMessage(UCSResource, UCS_NT_ERROR_MONITOR_DIRECT_NG_SERVER_SYSTEM_ERROR_MESSAGE, inMessage);
 				return AGTBase.MonitorResult.NG_ServerSystemError;
 			}
 
-			m_NTServiceBase.BRGLogWriter.WriteLogErrorMessage(UCSResource, USC_NT_ERROR_MONITOR_DIRECT_NG_OTHER_ERROR_MESSAGE, inMessage);
+			m_NTServiceBase.BRGLogWriter.WriteLogErrorMessage(UCSResource, UCS_NT_ERROR_MONITOR_DIRECT_NG_OTHER_ERROR_MESSAGE, inMessage);
 			return AGTBase.MonitorResult.NG_OtherError;
 		}
 
 		internal AGTBase.MonitorResult WriteMonitor(MNTBase[] inMNTBases)
 		{
-			AGTBase.MonitorResult reult = doWriteMonitor(inMNTBases);
-			if (reult == AGTBase.MonitorResult.OK)
+			AGTBase.MonitorResult result = doWriteMonitor(inMNTBases);
+			if (result == AGTBase.MonitorResult.OK)
 			{
 				return AGTBase.MonitorResult.OK;
 			}
-			else if (reult == AGTBase.MonitorResult.NG_ReadTimeOut)
+			else if (result == AGTBase.MonitorResult.NG_ReadTimeOut)
 			{
-				m_NTServiceBase.BRGLogWriter.WriteLogErrorMessage(UCSResource, USC_NT_ERROR_MONITOR_DIRECT_NG_READ_TIMEOUT_MESSAGE, doGetMessage(inMNTBases));
+				m_NTServiceBase.BRGLogWriter.WriteLogErrorMessage(UCSResource, UCS_NT_ERROR_MONITOR_DIRECT_NG_READ_TIMEOUT_MESSAGE, doGetMessage(inMNTBases));
 				return AGTBase.MonitorResult.NG_ReadTimeOut;
 			}
-			else if (reult == AGTBase.MonitorResult.NG_ServerSystemError)
+			else if (result == AGTBase.MonitorResult.NG_ServerSystemError)
 			{
-				m_NTServiceBase.BRGLogWriter.WriteLogErrorMessage(UCSResource, USC_NT_ERROR_MONITOR_DIRECT_NG_SERVER_SYSTEM_ERROR_MESSAGE, doGetMessage(inMNTBases));
+				m_NTServiceBase.BRGLogWriter.WriteLogErrorMessage(UCSResource, UCS_NT_ERROR_MONITOR_DIRECT_NG_SERVER_SYSTEM_ERROR_MESSAGE, doGetMessage(inMNTBases));
 				return AGTBase.MonitorResult.NG_ServerSystemError;
 			}
 
-			m_NTServiceBase.BRGLogWriter.WriteLogErrorMessage(UCSResource, USC_NT_ERROR_MONITOR_DIRECT_NG_OTHER_ERROR_MESSAGE, doGetMessage(inMNTBases));
+			m_NTServiceBase.BRGLogWriter.WriteLogErrorMessage(UCSResource, UCS_NT_ERROR_MONITOR_DIRECT_NG_OTHER_ERROR_MESSAGE, doGetMessage(inMNTBases));
 			return AGTBase.MonitorResult.NG_OtherError;
 		}
 
@@ -131,19 +131,19 @@ namespace lorrevia.com.UCS.Common
 				mntbase.CommitData();
 			}
 
-			AGTBase.MonitorResult reult = doWriteMonitor_Sub(inMNTBases);
+			AGTBase.MonitorResult result = doWriteMonitor_Sub(inMNTBases);
 			for (int cnt = 0; cnt < INIAgentENV_WebService.MonitorDirectRetryMaximumCount; cnt++)
 			{
-				if (reult != AGTBase.MonitorResult.NG_OtherError)
+				if (result != AGTBase.MonitorResult.NG_OtherError)
 				{
-					return reult;
+					return result;
 				}
-				m_NTServiceBase.BRGLogWriter.WriteLogWarningMessage(UCSResource, USC_NT_WARNING_MONITOR_DIRECT_RETRY_MESSAGE);
+				m_NTServiceBase.BRGLogWriter.WriteLogWarningMessage(UCSResource, UCS_NT_WARNING_MONITOR_DIRECT_RETRY_MESSAGE);
 				System.Threading.Thread.Sleep(INIAgentENV_WebService.MonitorDirectRetryWaitMilliSeconds);
-				reult = doWriteMonitor_Sub(inMNTBases);
+				result = doWriteMonitor_Sub(inMNTBases);
 			}
 
-			return reult;
+			return result;
 		}
 
 		private AGTBase.MonitorResult doWriteMonitor_Sub(MNTBase[] inMNTBases)
@@ -154,7 +154,7 @@ namespace lorrevia.com.UCS.Common
 			}
 			catch (Exception e)
 			{
-				m_NTServiceBase.BRGLogWriter.WriteLogCriticalMessage(UCSResource, USC_NT_CRITICAL_INCLUDE_EXCEPTION_MESSAGE, UserException.GetExceptionMessage(e));
+				m_NTServiceBase.BRGLogWriter.WriteLogCriticalMessage(UCSResource, UCS_NT_CRITICAL_INCLUDE_EXCEPTION_MESSAGE, UserException.GetExceptionMessage(e));
 				return AGTBase.MonitorResult.NG_OtherError;
 			}
 		}

@@ -52,7 +52,7 @@ namespace lorrevia.com.UCS.Common
 		}
 		protected virtual AGTBase GetRedirectAGTBase()
 		{
-			return MonitorDirect.ATGWebAgent;
+			return MonitorDirect.AGTWebAgent;
 		}
 		/// <summary>
 		/// モニター送信を直接行います。

@@ -38,7 +38,7 @@ namespace lorrevia.com.UCS.Common
 
 		protected virtual AGTBase GetRedirectAGTBase()
 		{
-			return MonitorDirect.ATGWebAgent;
+			return MonitorDirect.AGTWebAgent;
 		}
 
 		/// <summary>
