@@ -158,7 +158,7 @@ namespace lorrevia.com.UCS.Leading
         #region [private] Analyze
 
         /// <summary>
-        /// Load INF File 
+        /// Load INI File 
         /// </summary>
         private static void doLoad()
         {
@@ -191,7 +191,7 @@ namespace lorrevia.com.UCS.Leading
         #region Method
 
         /// <summary>
-        /// Refresh INF File
+        /// Refresh INI File
         /// </summary>
         public static void Refresh()
         {

@@ -358,7 +358,7 @@ namespace lorrevia.com.UCS.Leading
         #region [private] Analyze
 
         /// <summary>
-        /// Load INF File 
+        /// Load INI File 
         /// </summary>
         private static void doLoad()
         {
