@@ -14,10 +14,10 @@ namespace lorrevia.com.UCS.Rest
 
         /// <summary>UCSBadRequestException Constructor</summary>
         /// <param name="inMessage">Error</param>
-        /// <param name="inUCSRestInfo">UCS Result Info</param>
-        public UCSBadRequestException(string inMessage, UCSResultInfo inUCSRestInfo) : base(inMessage, inUCSRestInfo.BRGResultInfo)
+        /// <param name="inUCSResultInfo">UCS Result Info</param>
+        public UCSBadRequestException(string inMessage, UCSResultInfo inUCSResultInfo) : base(inMessage, inUCSResultInfo.BRGResultInfo)
         {
-            UCSResultInfo = inUCSRestInfo;
+            UCSResultInfo = inUCSResultInfo;
         }
     }
 }
