@@ -61,16 +61,15 @@ namespace lorrevia.com.Bridge.Rest
         }
 
         //----------------------------------------------------------------------------------
-        public BRGResultInfo Get(string inURI)
+        public BRGResultInfo Get(string inUri)
         {
-            return Get(inURI, null);
+            return Get(inUri, null);
         }
 
         //----------------------------------------------------------------------------------
         public BRGResultInfo Get(string inUri, Dictionary<string, string> inArguments)
         {
-            var lResult = Get(GetUri(inUri, inArguments));
-            return new BRGResultInfo(this, lResult);
+            return new BRGResultInfo(this, Get(GetUri(inUri, inArguments)));
         }
 
         //----------------------------------------------------------------------------------
@@ -82,15 +81,13 @@ namespace lorrevia.com.Bridge.Rest
         //----------------------------------------------------------------------------------
         public BRGResultInfo Put(string inUri, Dictionary<string, string> inArguments, JsonBase inJsonBase)
         {
-            var lResult = Put(GetUri(inUri, inArguments), inJsonBase);
-            return new BRGResultInfo(this, lResult);
+            return new BRGResultInfo(this, Put(GetUri(inUri, inArguments), inJsonBase));
         }
 
         //----------------------------------------------------------------------------------
         public BRGResultInfo Put(string inUri, Dictionary<string, string> inArguments, Dictionary<string, string> inFormMembers)
         {
-            var lResult = Put(GetUri(inUri, inArguments), inFormMembers);
-            return new BRGResultInfo(this, lResult);
+            return new BRGResultInfo(this, Put(GetUri(inUri, inArguments), inFormMembers));
         }
 
         //----------------------------------------------------------------------------------
@@ -102,8 +99,7 @@ namespace lorrevia.com.Bridge.Rest
         //----------------------------------------------------------------------------------
         public BRGResultInfo Delete(string inUri, Dictionary<string, string> inArguments)
         {
-            var lResult = Delete(GetUri(inUri, inArguments));
-            return new BRGResultInfo(this, lResult);
+            return new BRGResultInfo(this, Delete(GetUri(inUri, inArguments)));
         }
 
         //----------------------------------------------------------------------------------
@@ -115,15 +111,13 @@ namespace lorrevia.com.Bridge.Rest
         //----------------------------------------------------------------------------------
         public BRGResultInfo Post(string inUri, Dictionary<string, string> inArguments, JsonBase inJsonBase)
         {
-            var lResult = Post(GetUri(inUri, inArguments), inJsonBase);
-            return new BRGResultInfo(this, lResult);
+            return new BRGResultInfo(this, Post(GetUri(inUri, inArguments), inJsonBase));
         }
 
         //----------------------------------------------------------------------------------
         public BRGResultInfo Post(string inUri, Dictionary<string, string> inArguments, Dictionary<string, string> inFormMembers)
         {
-            var lResult = Post(GetUri(inUri, inArguments), inFormMembers);
-            return new BRGResultInfo(this, lResult);
+            return new BRGResultInfo(this, Post(GetUri(inUri, inArguments), inFormMembers));
         }
     }
 }
