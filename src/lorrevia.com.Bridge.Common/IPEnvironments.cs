@@ -4,7 +4,7 @@ using System.Net.Sockets;
 namespace lorrevia.com.Bridge.Common
 {
     /// <summary>
-    /// Addresses of this machine's peers
+    /// IP addresses of hosts to connect to
     /// </summary>
     public static class IPEnvironments
     {
