@@ -21,7 +21,7 @@ CREATE TABLE Z01T (
     PRIMARY KEY (Z01000)
 );
 
--- Z22T: rows of an owner, deleted with it (only the owner column is known)
+-- Z22T: rows of an owner, deleted with it (only the owner column is used here)
 CREATE TABLE Z22T (
     Z22000 nvarchar(32) NOT NULL,
     Z22001 nvarchar(50) NOT NULL,      -- OwnerID
@@ -58,7 +58,7 @@ CREATE TABLE Z41T (
 
 -- ===== Owner DB =====
 
--- D99T: rows kept per owner code across the owner tables' teardown (only the owner column is known)
+-- D99T: rows per owner code; the owner's rows are deleted at teardown, the table is kept (only the owner column is used here)
 CREATE TABLE D99T (
     D99000 nvarchar(32) NOT NULL,
     D99001 nvarchar(50) NOT NULL,      -- OwnerCD
@@ -318,7 +318,7 @@ CREATE TABLE S21T (
     PRIMARY KEY (S21000)
 );
 
--- ===== Tables of the base classes that are not in the sources (columns chosen here) =====
+-- ===== Owner DB: definition changes, monitor nodes, monitor status and statistics =====
 
 -- A22T: definition changes per owner and per node/tags (TBLDefineUp)
 CREATE TABLE A22T (

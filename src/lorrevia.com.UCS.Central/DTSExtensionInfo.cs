@@ -178,23 +178,23 @@ private void doLoadStandardPrice()
 			m_MaximumDownloadSizeGB = 0;
 		} else {
 			var aValues = INICentralValues.INIInstance;
-			INICentralValues_DTS_Extention_Price aTTSValue;
+			INICentralValues_DTS_Extention_Price aDTSPrice;
 			if(m_ExtensionType == ExtensionTypeCode.Minimum) {
-				aTTSValue = aValues.DTS_Extension_Price_Minimum;
+				aDTSPrice = aValues.DTS_Extension_Price_Minimum;
 			} else if(m_ExtensionType == ExtensionTypeCode.Small) {
-				aTTSValue = aValues.DTS_Extension_Price_Small;
+				aDTSPrice = aValues.DTS_Extension_Price_Small;
 			} else if(m_ExtensionType == ExtensionTypeCode.Medium) {
-				aTTSValue = aValues.DTS_Extension_Price_Medium;
+				aDTSPrice = aValues.DTS_Extension_Price_Medium;
 			} else {
-				aTTSValue = aValues.DTS_Extension_Price_Large;
+				aDTSPrice = aValues.DTS_Extension_Price_Large;
 			}
-			m_Price = aTTSValue.Price;
-			m_MaximumUploadHostCount = aTTSValue.MaximumUploadHostCount;
-			m_MaximumUploadCount = aTTSValue.MaximumUploadCount;
-			m_MaximumUploadSizeGB = aTTSValue.MaximumUploadSizeGB;
-			m_MaximumDownloadHostCount = aTTSValue.MaximumDownloadHostCount;
-			m_MaximumDownloadCount = aTTSValue.MaximumDownloadCount;
-			m_MaximumDownloadSizeGB = aTTSValue.MaximumDownloadSizeGB;
+			m_Price = aDTSPrice.Price;
+			m_MaximumUploadHostCount = aDTSPrice.MaximumUploadHostCount;
+			m_MaximumUploadCount = aDTSPrice.MaximumUploadCount;
+			m_MaximumUploadSizeGB = aDTSPrice.MaximumUploadSizeGB;
+			m_MaximumDownloadHostCount = aDTSPrice.MaximumDownloadHostCount;
+			m_MaximumDownloadCount = aDTSPrice.MaximumDownloadCount;
+			m_MaximumDownloadSizeGB = aDTSPrice.MaximumDownloadSizeGB;
 		}
 	}
 }

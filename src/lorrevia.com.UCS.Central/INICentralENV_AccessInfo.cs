@@ -12,7 +12,7 @@ namespace lorrevia.com.UCS.Central
     {
         // INIパラメータ
         // DB接続関連
-        const string c_ConneectionTimeoutSeconds = @"ConnectionTimeoutSeconds";
+        const string c_ConnectionTimeoutSeconds = @"ConnectionTimeoutSeconds";
         const string c_CommandTimeoutSeconds = @"CommandTimeoutSeconds";
         const string c_LongUpdateCommandTimeoutSeconds = @"LongUpdateCommandTimeoutSeconds";
         const string c_DBCreateCommandTimeoutSeconds = @"DBCreateCommandTimeoutSeconds";
@@ -81,7 +81,7 @@ namespace lorrevia.com.UCS.Central
         {
             using (INICommonDB_AccessInfo cInICommonDB_AccessInfo = new INICommonDB_AccessInfo(INICommonDB_AccessInfo.DatabaseIDCode.DTASTAR_INICENTRALENV))
             {
-                ConnectionTimeoutSeconds = INICentralENV.INIFile[c_ConneectionTimeoutSeconds].GetIntSingleValue(cInICommonDB_AccessInfo.ConnectionTimeoutSeconds);
+                ConnectionTimeoutSeconds = INICentralENV.INIFile[c_ConnectionTimeoutSeconds].GetIntSingleValue(cInICommonDB_AccessInfo.ConnectionTimeoutSeconds);
                 CommandTimeoutSeconds = INICentralENV.INIFile[c_CommandTimeoutSeconds].GetIntSingleValue(cInICommonDB_AccessInfo.CommandTimeoutSeconds);
                 LongUpdateCommandTimeoutSeconds = INICentralENV.INIFile[c_LongUpdateCommandTimeoutSeconds].GetIntSingleValue(CommandTimeoutSeconds * 2);
                 DBCreateCommandTimeoutSeconds = INICentralENV.INIFile[c_DBCreateCommandTimeoutSeconds].GetIntSingleValue(cInICommonDB_AccessInfo.CreateDBTimeoutSeconds);

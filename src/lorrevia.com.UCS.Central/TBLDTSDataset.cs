@@ -54,15 +54,15 @@ namespace lorrevia.com.UCS.Central
         {
             using (SqlCommand cmd = TBLBaseOwner.GetSQLCommand("Delete from E01T WHERE E01000 = " + DBTableSQLBase.SetDBString(this.DatasetID) + " and E01903 = " + DBTableSQLBase.SetDBInt(inUpCount), inUCSDBTransactionOwner, inCommandTimeout))
             {
-                int num = cmd.ExecuteNonQuery();
-                if (num != 1)
+                int tmpUpCount = cmd.ExecuteNonQuery();
+                if (tmpUpCount != 1)
                 {
-                    throw new SQLNonQueryException("Delete Error : UpCount=" + num.ToString());
+                    throw new SQLNonQueryException("Delete Error : UpCount=" + tmpUpCount.ToString());
                 }
             }
         }
 
-        private string doGetInserSQL()
+        private string doGetInsertSQL()
         {
             return ("insert into E01T (E01000,E01001,E01002,E01003,E01100,E01110,E01900,E01901,E01902,E01903) values (" + DBTableSQLBase.SetDBString(this.DatasetID) + "," + DBTableSQLBase.SetDBString(this.DatasetCD) + "," + DBTableSQLBase.SetDBBoolString(this.AllowUpload) + "," + DBTableSQLBase.SetDBInt((int) this.DTSDatasetType) + "," + DBTableSQLBase.SetDBInt((int) this.DTSStorageType) + "," + DBTableSQLBase.SetDBString_Null(this.AWSCertificateID) + "," + DBTableSQLBase.SetDBString(this.Information) + "," + DBTableSQLBase.SetDBUTCDateTime(this.CreateTime) + "," + DBTableSQLBase.SetDBUTCDateTime(this.UpdateTime) + "," + DBTableSQLBase.SetDBInt(this.UpdateCount) + ")");
         }
@@ -99,7 +99,7 @@ namespace lorrevia.com.UCS.Central
             return list.ToArray();
         }
 
-        private string doGetUpadateSQL(int inUpCount)
+        private string doGetUpdateSQL(int inUpCount)
         {
             return ("UPDATE E01T SET E01001=" + DBTableSQLBase.SetDBString(this.DatasetCD) + ",E01002=" + DBTableSQLBase.SetDBBoolString(this.AllowUpload) + ",E01003=" + DBTableSQLBase.SetDBInt((int) this.DTSDatasetType) + ",E01100=" + DBTableSQLBase.SetDBInt((int) this.DTSStorageType) + ",E01110=" + DBTableSQLBase.SetDBString_Null(this.AWSCertificateID) + ",E01900=" + DBTableSQLBase.SetDBString(this.Information) + ",E01901=" + DBTableSQLBase.SetDBUTCDateTime(this.CreateTime) + ",E01902=" + DBTableSQLBase.SetDBUTCDateTime(this.UpdateTime) + ",E01903=" + DBTableSQLBase.SetDBInt(this.UpdateCount) + " WHERE E01000 = " + DBTableSQLBase.SetDBString(this.DatasetID) + " and   E01903 = " + DBTableSQLBase.SetDBInt(inUpCount));
         }
@@ -121,32 +121,32 @@ namespace lorrevia.com.UCS.Central
 
         public static TBLDTSDataset GetTBLDTSDataset(UCSDBConnectOwner inUCSDBConnectOwner, string inPrimaryKey)
         {
-            return doGetTBLDTSDataset(TBLBaseOwner.GetSQLCommand(string.Format("Select * From E01T Where E01000 = {0}", DBTableSQLBase.SetDBString(inPrimaryKey)), inUCSDBConnectOwner));
+            return doGetTBLDTSDataset(TBLBaseOwner.GetSQLCommand(string.Format(c_UniqueSelect, DBTableSQLBase.SetDBString(inPrimaryKey)), inUCSDBConnectOwner));
         }
 
         public static TBLDTSDataset GetTBLDTSDataset(UCSDBConnectOwner inUCSDBConnectOwner, string inPrimaryKey, int inCommandTimeout)
         {
-            return doGetTBLDTSDataset(TBLBaseOwner.GetSQLCommand(string.Format("Select * From E01T Where E01000 = {0}", DBTableSQLBase.SetDBString(inPrimaryKey)), inUCSDBConnectOwner, inCommandTimeout));
+            return doGetTBLDTSDataset(TBLBaseOwner.GetSQLCommand(string.Format(c_UniqueSelect, DBTableSQLBase.SetDBString(inPrimaryKey)), inUCSDBConnectOwner, inCommandTimeout));
         }
 
         public static TBLDTSDataset GetTBLDTSDataset(UCSDBTransactionOwner inUCSDBTransactionOwner, string inPrimaryKey)
         {
-            return doGetTBLDTSDataset(TBLBaseOwner.GetSQLCommand(string.Format("Select * From E01T Where E01000 = {0}", DBTableSQLBase.SetDBString(inPrimaryKey)), inUCSDBTransactionOwner));
+            return doGetTBLDTSDataset(TBLBaseOwner.GetSQLCommand(string.Format(c_UniqueSelect, DBTableSQLBase.SetDBString(inPrimaryKey)), inUCSDBTransactionOwner));
         }
 
         public static TBLDTSDataset GetTBLDTSDataset(UCSDBTransactionOwner inUCSDBTransactionOwner, string inPrimaryKey, int inCommandTimeout)
         {
-            return doGetTBLDTSDataset(TBLBaseOwner.GetSQLCommand(string.Format("Select * From E01T Where E01000 = {0}", DBTableSQLBase.SetDBString(inPrimaryKey)), inUCSDBTransactionOwner, inCommandTimeout));
+            return doGetTBLDTSDataset(TBLBaseOwner.GetSQLCommand(string.Format(c_UniqueSelect, DBTableSQLBase.SetDBString(inPrimaryKey)), inUCSDBTransactionOwner, inCommandTimeout));
         }
 
         public static TBLDTSDataset GetTBLDTSDatasetWithLock(UCSDBTransactionOwner inUCSDBTransactionOwner, string inPrimaryKey)
         {
-            return doGetTBLDTSDataset(TBLBaseOwner.GetSQLCommand(string.Format("Select * From E01T with (UPDLOCK) Where E01000 = {0}", DBTableSQLBase.SetDBString(inPrimaryKey)), inUCSDBTransactionOwner));
+            return doGetTBLDTSDataset(TBLBaseOwner.GetSQLCommand(string.Format(c_UniqueSelectLock, DBTableSQLBase.SetDBString(inPrimaryKey)), inUCSDBTransactionOwner));
         }
 
         public static TBLDTSDataset GetTBLDTSDatasetWithLock(UCSDBTransactionOwner inUCSDBTransactionOwner, string inPrimaryKey, int inCommandTimeout)
         {
-            return doGetTBLDTSDataset(TBLBaseOwner.GetSQLCommand(string.Format("Select * From E01T with (UPDLOCK) Where E01000 = {0}", DBTableSQLBase.SetDBString(inPrimaryKey)), inUCSDBTransactionOwner, inCommandTimeout));
+            return doGetTBLDTSDataset(TBLBaseOwner.GetSQLCommand(string.Format(c_UniqueSelectLock, DBTableSQLBase.SetDBString(inPrimaryKey)), inUCSDBTransactionOwner, inCommandTimeout));
         }
 
         public static TBLDTSDataset[] GetTBLDTSDatasetPage(string inSelect, int inRowNumber, int inOffset, UCSDBConnectOwner inUCSDBConnectOwner)
@@ -200,10 +200,10 @@ namespace lorrevia.com.UCS.Central
         {
             using (SqlCommand cmd = TBLBaseOwner.GetSQLCommand(this.InsertSQL(), inUCSDBTransactionOwner, inCommandTimeout))
             {
-                int num = cmd.ExecuteNonQuery();
-                if (num != 1)
+                int tmpUpCount = cmd.ExecuteNonQuery();
+                if (tmpUpCount != 1)
                 {
-                    throw new SQLNonQueryException("Insert Error : UpCount=" + num.ToString());
+                    throw new SQLNonQueryException("Insert Error : UpCount=" + tmpUpCount.ToString());
                 }
             }
         }
@@ -212,32 +212,32 @@ namespace lorrevia.com.UCS.Central
         {
             this.CreateTime = UTCDateTime.NowDateTime;
             this.UpdateTime.DateTime = this.CreateTime.DateTime;
-            return this.doGetInserSQL();
+            return this.doGetInsertSQL();
         }
 
         public void Restore_Insert(UCSDBTransactionOwner inUCSDBTransactionOwner, string inDatasetID, string inEncodeString)
         {
             this.doSetEncodeString(inDatasetID, inEncodeString);
-            using (SqlCommand cmd = TBLBaseOwner.GetSQLCommand(this.doGetInserSQL(), inUCSDBTransactionOwner, TBLBaseOwner.CommandTimeout))
+            using (SqlCommand cmd = TBLBaseOwner.GetSQLCommand(this.doGetInsertSQL(), inUCSDBTransactionOwner, TBLBaseOwner.CommandTimeout))
             {
-                int num = cmd.ExecuteNonQuery();
-                if (num != 1)
+                int tmpUpCount = cmd.ExecuteNonQuery();
+                if (tmpUpCount != 1)
                 {
-                    throw new SQLNonQueryException("Restore_Insert  Error : UpCount=" + num.ToString());
+                    throw new SQLNonQueryException("Restore_Insert  Error : UpCount=" + tmpUpCount.ToString());
                 }
             }
         }
 
         public void Restore_Update(UCSDBTransactionOwner inUCSDBTransactionOwner, string inDatasetID, string inEncodeString)
         {
-            int updateCount = this.UpdateCount;
+            int tmpSaveUpdateCount = this.UpdateCount;
             this.doSetEncodeString(inDatasetID, inEncodeString);
-            using (SqlCommand cmd = TBLBaseOwner.GetSQLCommand(this.doGetUpadateSQL(updateCount), inUCSDBTransactionOwner, TBLBaseOwner.CommandTimeout))
+            using (SqlCommand cmd = TBLBaseOwner.GetSQLCommand(this.doGetUpdateSQL(tmpSaveUpdateCount), inUCSDBTransactionOwner, TBLBaseOwner.CommandTimeout))
             {
-                int num2 = cmd.ExecuteNonQuery();
-                if (num2 != 1)
+                int tmpUpCount = cmd.ExecuteNonQuery();
+                if (tmpUpCount != 1)
                 {
-                    throw new SQLNonQueryException("Restore_Update Error : UpCount=" + num2.ToString());
+                    throw new SQLNonQueryException("Restore_Update Error : UpCount=" + tmpUpCount.ToString());
                 }
             }
         }
@@ -268,25 +268,25 @@ namespace lorrevia.com.UCS.Central
 
         public void Update(UCSDBTransactionOwner inUCSDBTransactionOwner, int inUpCount, int inCommandTimeout)
         {
-            int updateCount = this.UpdateCount;
-            UTCDateTime time = new UTCDateTime(this.UpdateTime.DateTime);
+            int tmpSaveUpdateCount = this.UpdateCount;
+            UTCDateTime tmpSaveUpdateTime = new UTCDateTime(this.UpdateTime.DateTime);
             try
             {
                 using (SqlCommand cmd = TBLBaseOwner.GetSQLCommand(this.UpdateSQL(inUpCount), inUCSDBTransactionOwner, inCommandTimeout))
                 {
-                    int num = cmd.ExecuteNonQuery();
-                    if (num != 1)
+                    int tmpUpCount = cmd.ExecuteNonQuery();
+                    if (tmpUpCount != 1)
                     {
-                        this.UpdateCount = updateCount;
-                        this.UpdateTime = time;
-                        throw new SQLNonQueryException("Update Error : UpCount=" + num.ToString());
+                        this.UpdateCount = tmpSaveUpdateCount;
+                        this.UpdateTime = tmpSaveUpdateTime;
+                        throw new SQLNonQueryException("Update Error : UpCount=" + tmpUpCount.ToString());
                     }
                 }
             }
             catch
             {
-                this.UpdateCount = updateCount;
-                this.UpdateTime = time;
+                this.UpdateCount = tmpSaveUpdateCount;
+                this.UpdateTime = tmpSaveUpdateTime;
                 throw;
             }
         }
@@ -295,7 +295,7 @@ namespace lorrevia.com.UCS.Central
         {
             this.UpdateCount++;
             this.UpdateTime = UTCDateTime.NowDateTime;
-            return this.doGetUpadateSQL(inUpCount);
+            return this.doGetUpdateSQL(inUpCount);
         }
 
         private void ClearRecord()
@@ -342,8 +342,8 @@ namespace lorrevia.com.UCS.Central
                 bstrx[10] = this.CreateTime.SaveDateTimeWithMillisec;
                 bstrx[11] = this.UpdateTime.SaveDateTimeWithMillisec;
                 bstrx[12] = this.UpdateCount.ToString();
-                CryptoP2 p = new CryptoP2(c_EncodeKey);
-                return p.Encode(bstrx.Plain);
+                CryptoP2 tmpCrypto = new CryptoP2(c_EncodeKey);
+                return tmpCrypto.Encode(bstrx.Plain);
             }
         }
 

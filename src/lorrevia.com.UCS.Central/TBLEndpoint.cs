@@ -43,11 +43,11 @@ namespace lorrevia.com.UCS.Central
 		}
 		/// <summary>
 		/// SQLの結果からTBLEndpoint[]クラスの一覧を取得（UCSDBConnectOwnerによる新規接続）
-		/// (コマンドタイムアウトの指定は分単位）
+		/// (コマンドタイムアウトの指定は秒単位）
 		/// </summary>
 		/// <param name="inSelect">Select文</param>
 		/// <param name="inUCSDBConnectOwner">データベースへの接続先情報</param>
-		/// <param name="inCommandTimeout">コマンドタイムアウト（分単位）</param>
+		/// <param name="inCommandTimeout">コマンドタイムアウト（秒単位）</param>
 		/// <returns>TBLEndpoint[]クラスの一覧</returns>
 		public static TBLEndpoint[] GetTBLEndpoints(string inSelect,  UCSDBConnectOwner inUCSDBConnectOwner,  int inCommandTimeout)
 		{
@@ -65,11 +65,11 @@ namespace lorrevia.com.UCS.Central
 		}
 		/// <summary>
 		/// SQLの結果からTBLEndpoint[]クラスの一覧を取得（sqlTransactionによるトランザクション処理）
-		/// (コマンドタイムアウトの指定は分単位）
+		/// (コマンドタイムアウトの指定は秒単位）
 		/// </summary>
 		/// <param name="inSelect">Select文</param>
 		/// <param name="inUCSDBTransactionOwner">トランザクション情報</param>
-		/// <param name="inCommandTimeout">コマンドタイムアウト（分単位）</param>
+		/// <param name="inCommandTimeout">コマンドタイムアウト（秒単位）</param>
 		/// <returns>TBLEndpoint[]クラスの一覧</returns>
 		public static TBLEndpoint[] GetTBLEndpoints(string inSelect, UCSDBTransactionOwner inUCSDBTransactionOwner, int inCommandTimeout)
 		{
@@ -80,21 +80,21 @@ namespace lorrevia.com.UCS.Central
 		private static TBLEndpoint[] doGetTBLEndpoints(SqlCommand incmd)
 		{
 			List<TBLEndpoint>
-			aTBLEndpoint = new List<TBLEndpoint>();
+			tmpTBLEndpoints = new List<TBLEndpoint>();
 
 			using (incmd)
 			using (SqlDataReader
-			inSqlReader = incmd.ExecuteReader())
+			tmpSqlReader = incmd.ExecuteReader())
 			{
-				while (inSqlReader.Read())
+				while (tmpSqlReader.Read())
 				{
 					TBLEndpoint
-					tblXclass = new TBLEndpoint(inSqlReader);
-					aTBLEndpoint.Add(tblXclass);
+					tmpTBLEndpoint = new TBLEndpoint(tmpSqlReader);
+					tmpTBLEndpoints.Add(tmpTBLEndpoint);
 				}
 			}
 
-			return aTBLEndpoint.ToArray();
+			return tmpTBLEndpoints.ToArray();
 		}
 
 		/// <summary>
@@ -109,11 +109,11 @@ namespace lorrevia.com.UCS.Central
 		}
 		/// <summary>
 		/// 主キーによる抽出（UCSDBConnectOwnerによる新規接続）
-		/// (コマンドタイムアウトの指定は分単位）
+		/// (コマンドタイムアウトの指定は秒単位）
 		/// </summary>
 		/// <param name="inUCSDBConnectOwner">データベースへの接続先情報</param>
 		/// <param name="inPrimaryKey">主キー</param>
-		/// <param name="inCommandTimeout">コマンドタイムアウト（分単位）</param>
+		/// <param name="inCommandTimeout">コマンドタイムアウト（秒単位）</param>
 		/// <returns>TBLEndpointクラス</returns>
 		public static TBLEndpoint GetTBLEndpoint(UCSDBConnectOwner inUCSDBConnectOwner, string inPrimaryKey, int inCommandTimeout)
 		{
@@ -131,11 +131,11 @@ namespace lorrevia.com.UCS.Central
 		}
 		/// <summary>
 		/// 主キーによる抽出（sqlTransactionによるトランザクション処理）
-		/// (コマンドタイムアウトの指定は分単位）
+		/// (コマンドタイムアウトの指定は秒単位）
 		/// </summary>
 		/// <param name="inUCSDBTransactionOwner">トランザクション情報</param>
 		/// <param name="inPrimaryKey">主キー</param>
-		/// <param name="inCommandTimeout">コマンドタイムアウト（分単位）</param>
+		/// <param name="inCommandTimeout">コマンドタイムアウト（秒単位）</param>
 		/// <returns>TBLEndpointクラス</returns>
 		public static TBLEndpoint GetTBLEndpoint(UCSDBTransactionOwner inUCSDBTransactionOwner, string inPrimaryKey, int inCommandTimeout)
 		{
@@ -155,11 +155,11 @@ namespace lorrevia.com.UCS.Central
 		/// 主キーによる抽出（sqlTransactionによるトランザクション処理）　Locking read用
 		///  //ロックの利用はServerの情報更新時のみ、その他は出来る限り控えること。読込時もロック
 		///  //常態化すると他端末での操作に不具合が生じる可能性がある。
-		/// (コマンドタイムアウトの指定は分単位）
+		/// (コマンドタイムアウトの指定は秒単位）
 		/// </summary>
 		/// <param name="inUCSDBTransactionOwner">トランザクション情報</param>
 		/// <param name="inPrimaryKey">主キー</param>
-		/// <param name="inCommandTimeout">コマンドタイムアウト（分単位）</param>
+		/// <param name="inCommandTimeout">コマンドタイムアウト（秒単位）</param>
 		/// <returns>TBLEndpointクラス</returns>
 		public static TBLEndpoint GetTBLEndpointWithLock(UCSDBTransactionOwner inUCSDBTransactionOwner, string inPrimaryKey, int inCommandTimeout)
 		{
@@ -170,13 +170,13 @@ namespace lorrevia.com.UCS.Central
 		{
 			using (incmd)
 			using (SqlDataReader
-			inSqlReader = incmd.ExecuteReader())
+			tmpSqlReader = incmd.ExecuteReader())
 			{
-				if(inSqlReader.HasRows == false) return null;
+				if(tmpSqlReader.HasRows == false) return null;
 
-				if(inSqlReader.Read() == false) return null;
+				if(tmpSqlReader.Read() == false) return null;
 
-				return new TBLEndpoint(inSqlReader);
+				return new TBLEndpoint(tmpSqlReader);
 			}
 		}
 
@@ -192,19 +192,19 @@ namespace lorrevia.com.UCS.Central
 
 		/// <summary>
 		/// 新規レコード作成
-		/// (コマンドタイムアウトの指定は分単位）
+		/// (コマンドタイムアウトの指定は秒単位）
 		/// </summary>
 		/// <param name="inUCSDBTransactionOwner">トランザクション情報</param>
-		/// <param name="inCommandTimeout">コマンドタイムアウト（分単位）</param>
+		/// <param name="inCommandTimeout">コマンドタイムアウト（秒単位）</param>
 		public void Insert(UCSDBTransactionOwner inUCSDBTransactionOwner, int inCommandTimeout)
 		{
 			using (SqlCommand
-			inSqlCommand = GetSQLCommand(InsertSQL(), inUCSDBTransactionOwner, inCommandTimeout))
+			tmpSqlCommand = GetSQLCommand(InsertSQL(), inUCSDBTransactionOwner, inCommandTimeout))
 			{
 				int
-				inUpCount = inSqlCommand.ExecuteNonQuery();
+				tmpUpCount = tmpSqlCommand.ExecuteNonQuery();
 
-				if(inUpCount != 1) throw new SQLNonQueryException("Insert Error : UpCount=" + inUpCount.ToString());
+				if(tmpUpCount != 1) throw new SQLNonQueryException("Insert Error : UpCount=" + tmpUpCount.ToString());
 			}
 
 			TBLDefineUp.UpdateDefineUp(inUCSDBTransactionOwner, TBLDefineUp.DefineUpTypeCode.Endpoint);
@@ -248,30 +248,30 @@ namespace lorrevia.com.UCS.Central
 		}
 		/// <summary>
 		/// レコード更新
-		/// (コマンドタイムアウトの指定は分単位）
+		/// (コマンドタイムアウトの指定は秒単位）
 		/// </summary>
 		/// <param name="inUCSDBTransactionOwner">トランザクション情報</param>
 		/// <param name="inUpCount">更新対象の更新カウント</param>
-		/// <param name="inCommandTimeout">コマンドタイムアウト（分単位）</param>
+		/// <param name="inCommandTimeout">コマンドタイムアウト（秒単位）</param>
 		public void Update(UCSDBTransactionOwner inUCSDBTransactionOwner, int inUpCount, int inCommandTimeout)
 		{
-			int		inOldCount		= m_UpdateCount;
-			UTCDateTime inOldTime	= new UTCDateTime(m_UpdateTime.DateTime);
+			int		tmpOldCount		= m_UpdateCount;
+			UTCDateTime tmpOldTime	= new UTCDateTime(m_UpdateTime.DateTime);
 
 			try
 			{
 				using (SqlCommand
-				inSqlCommand = GetSQLCommand(UpdateSQL(inUpCount), inUCSDBTransactionOwner, inCommandTimeout))
+				tmpSqlCommand = GetSQLCommand(UpdateSQL(inUpCount), inUCSDBTransactionOwner, inCommandTimeout))
 				{
 					int
-					inUpdateCount = inSqlCommand.ExecuteNonQuery();
+					tmpUpCount = tmpSqlCommand.ExecuteNonQuery();
 
-					if(inUpdateCount != 1)
+					if(tmpUpCount != 1)
 					{
-						m_UpdateCount	= inOldCount;
-						m_UpdateTime	= inOldTime;
+						m_UpdateCount	= tmpOldCount;
+						m_UpdateTime	= tmpOldTime;
 
-						throw new SQLNonQueryException("Update Error : UpCount=" + inUpdateCount.ToString());
+						throw new SQLNonQueryException("Update Error : UpCount=" + tmpUpCount.ToString());
 					}
 				}
 
@@ -280,8 +280,8 @@ namespace lorrevia.com.UCS.Central
 			}
 			catch
 			{
-				m_UpdateCount	= inOldCount;
-				m_UpdateTime	= inOldTime;
+				m_UpdateCount	= tmpOldCount;
+				m_UpdateTime	= tmpOldTime;
 
 				throw;
 			}
@@ -325,20 +325,20 @@ namespace lorrevia.com.UCS.Central
 		}
 		/// <summary>
 		/// レコード削除
-		/// (コマンドタイムアウトの指定は分単位）
+		/// (コマンドタイムアウトの指定は秒単位）
 		/// </summary>
 		/// <param name="inUCSDBTransactionOwner">トランザクション情報</param>
 		/// <param name="inUpCount">削除対象の更新カウント</param>
-		/// <param name="inCommandTimeout">コマンドタイムアウト（分単位）</param>
+		/// <param name="inCommandTimeout">コマンドタイムアウト（秒単位）</param>
 		public void Delete(UCSDBTransactionOwner inUCSDBTransactionOwner, int inUpCount, int inCommandTimeout)
 		{
 			using (SqlCommand
 			sqlCommand = GetSQLCommand("Delete from A03T WHERE A03000 = " + DBTableSQLBase.SetDBString(m_EndpointID) + " and A03903 = " + DBTableSQLBase.SetDBInt(inUpCount), inUCSDBTransactionOwner, inCommandTimeout))
 			{
 				int
-				inUpdateCount = sqlCommand.ExecuteNonQuery();
+				tmpUpCount = sqlCommand.ExecuteNonQuery();
 
-				if(inUpdateCount != 1) throw new SQLNonQueryException("Delete Error : UpCount=" + inUpdateCount.ToString());
+				if(tmpUpCount != 1) throw new SQLNonQueryException("Delete Error : UpCount=" + tmpUpCount.ToString());
 			}
 
 			TBLDefineUp.UpdateDefineUp(inUCSDBTransactionOwner, TBLDefineUp.DefineUpTypeCode.Endpoint);
@@ -409,34 +409,34 @@ namespace lorrevia.com.UCS.Central
 			get
 			{
 				BSTRX
-				inString = new BSTRX(9);
-				inString[0]	= m_EndpointID;
-				inString[1]	= m_NodeID;
-				inString[2]	= m_IsEnable.ToString();
-				inString[3]	= ((int)m_EndpointType).ToString();
-				inString[4]	= ((int)m_WatchLocationType).ToString();
-				inString[5]	= string.Empty;
-				inString[6]	= m_CreateTime.SaveDateTimeWithMillisec;
-				inString[7]	= m_UpdateTime.SaveDateTimeWithMillisec;
-				inString[8]	= m_UpdateCount.ToString();
-				inString[5]	= Information;
+				tmpBSTRX = new BSTRX(9);
+				tmpBSTRX[0]	= m_EndpointID;
+				tmpBSTRX[1]	= m_NodeID;
+				tmpBSTRX[2]	= m_IsEnable.ToString();
+				tmpBSTRX[3]	= ((int)m_EndpointType).ToString();
+				tmpBSTRX[4]	= ((int)m_WatchLocationType).ToString();
+				tmpBSTRX[5]	= string.Empty;
+				tmpBSTRX[6]	= m_CreateTime.SaveDateTimeWithMillisec;
+				tmpBSTRX[7]	= m_UpdateTime.SaveDateTimeWithMillisec;
+				tmpBSTRX[8]	= m_UpdateCount.ToString();
+				tmpBSTRX[5]	= Information;
 
-				return inString.Base64Extension;
+				return tmpBSTRX.Base64Extension;
 			}
 			set
 			{
 				BSTRX
-				inString = new BSTRX(value, BSTRX.StringStyle.Base64);
-				m_EndpointID		= inString[0];
-				m_NodeID			= inString[1];
-				m_IsEnable			= bool.Parse(inString[2]);
-				m_EndpointType		= (EndpointTypeCode)int.Parse(inString[3]);
-				m_WatchLocationType	= (WatchLocationTypeCode)int.Parse(inString[4]);
-				m_CreateTime		= UTCDateTime.Parse(inString[6]);
-				m_UpdateTime		= UTCDateTime.Parse(inString[7]);
-				m_UpdateCount		= int.Parse(inString[8]);
+				tmpBSTRX = new BSTRX(value, BSTRX.StringStyle.Base64);
+				m_EndpointID		= tmpBSTRX[0];
+				m_NodeID			= tmpBSTRX[1];
+				m_IsEnable			= bool.Parse(tmpBSTRX[2]);
+				m_EndpointType		= (EndpointTypeCode)int.Parse(tmpBSTRX[3]);
+				m_WatchLocationType	= (WatchLocationTypeCode)int.Parse(tmpBSTRX[4]);
+				m_CreateTime		= UTCDateTime.Parse(tmpBSTRX[6]);
+				m_UpdateTime		= UTCDateTime.Parse(tmpBSTRX[7]);
+				m_UpdateCount		= int.Parse(tmpBSTRX[8]);
 
-				Information			= inString[5];
+				Information			= tmpBSTRX[5];
 			}
 		}
 
@@ -508,15 +508,15 @@ namespace lorrevia.com.UCS.Central
 			get
 			{
 				BSTRX
-				inString = new BSTRX(3);
-				inString[0] = m_ForDisplayEndpoint;
+				tmpBSTRX = new BSTRX(3);
+				tmpBSTRX[0] = m_ForDisplayEndpoint;
 				if(EndpointType == EndpointTypeCode.TCPEntry)
 				{
 					m_ForUseEndpoint = TCPPortInfo.EncodeString;
 				}
-				inString[1] = m_ForUseEndpoint;
-				inString[2] = UseHTTPUserAgent.ToString();
-				return inString.Base64Extension;
+				tmpBSTRX[1] = m_ForUseEndpoint;
+				tmpBSTRX[2] = UseHTTPUserAgent.ToString();
+				return tmpBSTRX.Base64Extension;
 			}
 			set
 			{
@@ -530,12 +530,12 @@ namespace lorrevia.com.UCS.Central
 				else
 				{
 					BSTRX
-					inString = new BSTRX(value, BSTRX.StringStyle.Base64);
-					m_ForDisplayEndpoint = inString[0];
-					m_ForUseEndpoint = inString[1];
-					if(inString.Items.Length > 2)
+					tmpBSTRX = new BSTRX(value, BSTRX.StringStyle.Base64);
+					m_ForDisplayEndpoint = tmpBSTRX[0];
+					m_ForUseEndpoint = tmpBSTRX[1];
+					if(tmpBSTRX.Items.Length > 2)
 					{
-						UseHTTPUserAgent = bool.Parse(inString[2]);
+						UseHTTPUserAgent = bool.Parse(tmpBSTRX[2]);
 					}
 					else
 					{

@@ -18,22 +18,22 @@ namespace lorrevia.com.UCS.Central
             /// <summary>
             /// 条件未設定
             /// </summary>
-            NoCondition = (Int32)100,
+            NoCondition = 100,
 
             /// <summary>
             /// 文字列
             /// </summary>
-            Display = (Int32)200,
+            Display = 200,
 
             /// <summary>
             /// Fully Qualified Domain Name
             /// </summary>
-            FQDN = (Int32)300,
+            FQDN = 300,
 
             /// <summary>
             /// ポート番号
             /// </summary>
-            PortNumber = (Int32)310,
+            PortNumber = 310,
         }
 
         /// <summary>

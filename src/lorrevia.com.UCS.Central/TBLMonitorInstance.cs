@@ -530,7 +530,7 @@ namespace lorrevia.com.UCS.Central
             m_HeartBeatTime = DBSQLControl.GetDBUTCDateTime(inSqlReader["B03201"]);
             m_OSVersion = DBSQLControl.GetDBString(inSqlReader["B03301"]);
             m_WatcherVersion = DBSQLControl.GetDBString(inSqlReader["B03302"]);
-            m_NodeInstanceAdditionalType = (NodeInstanceAdditionalTypeCode)DBSQLControl.GetDBInt_Null(inSqlReader["B03401"], 100);
+            m_NodeInstanceAdditionalType = (NodeInstanceAdditionalTypeCode)DBSQLControl.GetDBInt_Null(inSqlReader["B03401"], (int)NodeInstanceAdditionalTypeCode.None);
             NodeInstanceAdditionalInfo = DBSQLControl.GetDBString(inSqlReader["B03402"]);
             Information = DBSQLControl.GetDBString_Null(inSqlReader["B03800"], string.Empty);
             m_CreateTime = DBSQLControl.GetDBUTCDateTime(inSqlReader["B03901"]);
@@ -655,11 +655,11 @@ namespace lorrevia.com.UCS.Central
                     m_Amazon_InstanceID = string.Empty;
                     return;
                 }
-                BSTRX wRet1 = new BSTRX(value, BSTRX.StringStyle.Base64ExtensionString);
+                BSTRX wAmazonRet = new BSTRX(value, BSTRX.StringStyle.Base64ExtensionString);
                 m_Azure_RoleName = string.Empty;
                 m_Azure_DeploymentID = string.Empty;
                 m_Azure_InstanceName = string.Empty;
-                m_Amazon_InstanceID = wRet1[0];
+                m_Amazon_InstanceID = wAmazonRet[0];
                 return;
             }
             get
@@ -676,9 +676,9 @@ namespace lorrevia.com.UCS.Central
                     wX[2] = m_Azure_InstanceName;
                     return (wX.Base64Extension);
                 }
-                BSTRX wX1 = new BSTRX(1);
-                wX1[0] = m_Amazon_InstanceID;
-                return (wX1.Base64Extension);
+                BSTRX wAmazonX = new BSTRX(1);
+                wAmazonX[0] = m_Amazon_InstanceID;
+                return (wAmazonX.Base64Extension);
             }
         }
         /// <summary>

@@ -140,13 +140,13 @@ namespace lorrevia.com.UCS.Central
                 m_DBNameForDisplay = m_DBName;
                 return;
             }
-            BSTRX data2 = new BSTRX(MonitorData, BSTRX.StringStyle.Base64);
-            m_MaximumBytes = forOverflow(long.Parse((data2[0])));
-            m_AllocateBytes = forOverflow(long.Parse(data2[1]));
-            m_UsedBytes = forOverflow(long.Parse(data2[2]));
-            if (data2.Items.Length > 3)
+            BSTRX monitorData = new BSTRX(MonitorData, BSTRX.StringStyle.Base64);
+            m_MaximumBytes = forOverflow(long.Parse((monitorData[0])));
+            m_AllocateBytes = forOverflow(long.Parse(monitorData[1]));
+            m_UsedBytes = forOverflow(long.Parse(monitorData[2]));
+            if (monitorData.Items.Length > 3)
             {
-                m_DBNameForDisplay = data2[3];
+                m_DBNameForDisplay = monitorData[3];
             }
             else
             {

@@ -17,13 +17,13 @@ namespace lorrevia.com.UCS.Central
 		//
 		// プロパティ変数
 		//
-		private string		m_StuatusString;	//ステータス文字列
+		private string		m_StatusString;	//ステータス文字列
 		/// <summary>
 		/// ステータス文字列の値を返します。
 		/// </summary>
 		public string StatusString {
-			get {return(m_StuatusString);}
-			set {m_StuatusString = value;}
+			get {return(m_StatusString);}
+			set {m_StatusString = value;}
 		}
 		//
 		// コンストラクタ
@@ -54,7 +54,7 @@ namespace lorrevia.com.UCS.Central
 		private void SetMonitorKeyAndData() {
 			//
 			if(MonitorData.Length == 0) {
-				m_StuatusString = string.Empty;
+				m_StatusString = string.Empty;
 				return;					//メソッド終了
 			}
 			//
@@ -67,7 +67,7 @@ namespace lorrevia.com.UCS.Central
 			//	「ステータス」
 			//
 			BSTRX v_DataBSTRX = new BSTRX(MonitorData, BSTRX.StringStyle.BSTR);		//Base64エンコード変換クラス
-			m_StuatusString = v_DataBSTRX[0];
+			m_StatusString = v_DataBSTRX[0];
 		}
 		//
 		// データベース処理の送受信用メソッド
@@ -79,7 +79,7 @@ namespace lorrevia.com.UCS.Central
 		private void GetMonitorKeyAndData() {
 			MonitorKey = string.Empty;
 			BSTRX v_DataBSTRX = new BSTRX(1);		//Base64エンコード変換クラス
-			v_DataBSTRX[0] = m_StuatusString;		//ステータス文字列
+			v_DataBSTRX[0] = m_StatusString;		//ステータス文字列
 			MonitorData = v_DataBSTRX.Base64Extension;				//モニタデータ
 		}
 		//

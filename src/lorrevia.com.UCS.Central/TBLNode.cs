@@ -193,9 +193,9 @@ namespace lorrevia.com.UCS.Central
 
         public void Insert(UCSDBTransactionOwner inUCSDBTransactionOwner, int inCommandTimeout)
         {
-            using (SqlCommand incmd = GetSQLCommand(InsertSQL(), inUCSDBTransactionOwner, inCommandTimeout))
+            using (SqlCommand cmd = GetSQLCommand(InsertSQL(), inUCSDBTransactionOwner, inCommandTimeout))
             {
-                int upCount = incmd.ExecuteNonQuery();
+                int upCount = cmd.ExecuteNonQuery();
                 if (upCount != 1)
                 {
                     throw new SQLNonQueryException("Insert Error : UpCount=" + upCount);
@@ -260,9 +260,9 @@ namespace lorrevia.com.UCS.Central
             UTCDateTime beforeValue_updateTime = new UTCDateTime(m_UpdateTime.DateTime);
             try
             {
-                using (SqlCommand incmd = GetSQLCommand(UpdateSQL(inUpCount), inUCSDBTransactionOwner, inCommandTimeout))
+                using (SqlCommand cmd = GetSQLCommand(UpdateSQL(inUpCount), inUCSDBTransactionOwner, inCommandTimeout))
                 {
-                    int upCount = incmd.ExecuteNonQuery();
+                    int upCount = cmd.ExecuteNonQuery();
                     if (upCount != 1)
                     {
                         m_UpdateCount = beforeValue;
@@ -312,9 +312,9 @@ namespace lorrevia.com.UCS.Central
 
         public void Delete(UCSDBTransactionOwner inUCSDBTransactionOwner, int inUpCount, int inCommandTimeout)
         {
-            using (SqlCommand incmd = GetSQLCommand("Delete from A01T WHERE A01000 = " + SetDBString(m_NodeID) + " and A01903 = " + SetDBInt(inUpCount), inUCSDBTransactionOwner, inCommandTimeout))
+            using (SqlCommand cmd = GetSQLCommand("Delete from A01T WHERE A01000 = " + SetDBString(m_NodeID) + " and A01903 = " + SetDBInt(inUpCount), inUCSDBTransactionOwner, inCommandTimeout))
             {
-                int upCount = incmd.ExecuteNonQuery();
+                int upCount = cmd.ExecuteNonQuery();
                 if (upCount != 1)
                 {
                     throw new SQLNonQueryException("Delete Error : UpCount=" + upCount);
@@ -440,18 +440,18 @@ namespace lorrevia.com.UCS.Central
             get
             {
                 BSTRX val = new BSTRX(12);
-                ((StringTable)val)[0] = m_NodeID;
-                ((StringTable)val)[1] = m_NodeCD;
-                ((StringTable)val)[2] = m_UseIntelligence.ToString();
-                ((StringTable)val)[3] = Information;
-                ((StringTable)val)[4] = HeartBeatIntervalMinutes.ToString();
-                ((StringTable)val)[5] = HeartBeatRepeatMinutes.ToString();
-                ((StringTable)val)[6] = m_PutMessageStartTime.SaveDateTimeWithMillisec;
-                ((StringTable)val)[7] = m_PutMessageEndTime.SaveDateTimeWithMillisec;
-                ((StringTable)val)[8] = m_CreateTime.SaveDateTimeWithMillisec;
-                ((StringTable)val)[9] = m_UpdateTime.SaveDateTimeWithMillisec;
-                ((StringTable)val)[10] = m_UpdateCount.ToString();
-                ((StringTable)val)[11] = SelectTag_EncodeString;
+                val[0] = m_NodeID;
+                val[1] = m_NodeCD;
+                val[2] = m_UseIntelligence.ToString();
+                val[3] = Information;
+                val[4] = HeartBeatIntervalMinutes.ToString();
+                val[5] = HeartBeatRepeatMinutes.ToString();
+                val[6] = m_PutMessageStartTime.SaveDateTimeWithMillisec;
+                val[7] = m_PutMessageEndTime.SaveDateTimeWithMillisec;
+                val[8] = m_CreateTime.SaveDateTimeWithMillisec;
+                val[9] = m_UpdateTime.SaveDateTimeWithMillisec;
+                val[10] = m_UpdateCount.ToString();
+                val[11] = SelectTag_EncodeString;
                 return val.Base64Extension;
             }
             set
@@ -468,7 +468,7 @@ namespace lorrevia.com.UCS.Central
                 m_CreateTime = UTCDateTime.Parse(val[8]);
                 m_UpdateTime = UTCDateTime.Parse(val[9]);
                 m_UpdateCount = Int32.Parse(val[10]);
-                if (((StringTable)val).Items.Length < 12)
+                if (val.Items.Length < 12)
                 {
                     SelectTag_EncodeString = String.Empty;
                     return;
@@ -557,38 +557,38 @@ namespace lorrevia.com.UCS.Central
             get
             {
                 BSTRX val = new BSTRX(46);
-                ((StringTable)val)[0] = m_NodeName;
-                ((StringTable)val)[1] = ((int)NodeType).ToString();
-                ((StringTable)val)[2] = String.Empty;
-                ((StringTable)val)[3] = String.Empty;
-                ((StringTable)val)[4] = String.Empty;
-                ((StringTable)val)[5] = m_Remarks;
-                ((StringTable)val)[6] = bool.TrueString;
-                ((StringTable)val)[7] = bool.FalseString;
-                ((StringTable)val)[8] = bool.FalseString;
-                ((StringTable)val)[9] = bool.FalseString;
-                ((StringTable)val)[10] = bool.TrueString;
-                ((StringTable)val)[11] = m_IsEnablePutMessages.ToString();
-                ((StringTable)val)[12] = bool.FalseString;
-                ((StringTable)val)[13] = m_IsMultiInstanceNode.ToString();
-                ((StringTable)val)[14] = m_StatisticsLimitDays.ToString();
-                ((StringTable)val)[15] = m_MonitorRejectTime.SaveDateTimeWithMillisec;
-                ((StringTable)val)[16] = UseHeartBeatWatch.ToString();
-                ((StringTable)val)[17] = bool.TrueString;
-                ((StringTable)val)[18] = m_EndpointWatchMaxNumber.ToString();
-                ((StringTable)val)[19] = m_AllowAPIWatch.ToString();
-                ((StringTable)val)[20] = "0";
-                ((StringTable)val)[21] = m_UseAzureDeploymentIDWatch.ToString();
-                ((StringTable)val)[22] = m_TargetAzureDeploymentID;
-                ((StringTable)val)[23] = "100";//（旧フォローアップ状態）デプロイメントスロット種別
-                ((StringTable)val)[24] = false.ToString();//（旧フォローアップ状態）Production のAPI監視
-                ((StringTable)val)[25] = false.ToString();//（旧フォローアップ状態）Staging のAPI監視
-                ((StringTable)val)[26] = String.Empty;//（旧フォローアップ状態）証明書ID
-                ((StringTable)val)[27] = String.Empty;//（旧フォローアップ状態）証明書パスワード
-                ((StringTable)val)[28] = String.Empty;//（旧フォローアップ状態）AzureSubscriptionID
-                ((StringTable)val)[29] = String.Empty;//（旧フォローアップ状態）Azureサービス名
-                ((StringTable)val)[30] = String.Empty;//（旧フォローアップ状態）Azure役割名
-                ((StringTable)val)[31] = ((int)SalesNodeType).ToString();
+                val[0] = m_NodeName;
+                val[1] = ((int)NodeType).ToString();
+                val[2] = String.Empty;
+                val[3] = String.Empty;
+                val[4] = String.Empty;
+                val[5] = m_Remarks;
+                val[6] = bool.TrueString;
+                val[7] = bool.FalseString;
+                val[8] = bool.FalseString;
+                val[9] = bool.FalseString;
+                val[10] = bool.TrueString;
+                val[11] = m_IsEnablePutMessages.ToString();
+                val[12] = bool.FalseString;
+                val[13] = m_IsMultiInstanceNode.ToString();
+                val[14] = m_StatisticsLimitDays.ToString();
+                val[15] = m_MonitorRejectTime.SaveDateTimeWithMillisec;
+                val[16] = UseHeartBeatWatch.ToString();
+                val[17] = bool.TrueString;
+                val[18] = m_EndpointWatchMaxNumber.ToString();
+                val[19] = m_AllowAPIWatch.ToString();
+                val[20] = "0";
+                val[21] = m_UseAzureDeploymentIDWatch.ToString();
+                val[22] = m_TargetAzureDeploymentID;
+                val[23] = "100";//（旧フォローアップ状態）デプロイメントスロット種別
+                val[24] = false.ToString();//（旧フォローアップ状態）Production のAPI監視
+                val[25] = false.ToString();//（旧フォローアップ状態）Staging のAPI監視
+                val[26] = String.Empty;//（旧フォローアップ状態）証明書ID
+                val[27] = String.Empty;//（旧フォローアップ状態）証明書パスワード
+                val[28] = String.Empty;//（旧フォローアップ状態）AzureSubscriptionID
+                val[29] = String.Empty;//（旧フォローアップ状態）Azureサービス名
+                val[30] = String.Empty;//（旧フォローアップ状態）Azure役割名
+                val[31] = ((int)SalesNodeType).ToString();
                 if (CloudType == CloudTypeCode.AzureRole)
                 {
                     m_CloudOptionString = TBLNode_AzureRole.EncodeString;
@@ -601,20 +601,20 @@ namespace lorrevia.com.UCS.Central
                 {
                     m_CloudOptionString = TBLNode_Amazon.EncodeString;
                 }
-                ((StringTable)val)[32] = m_CloudOptionString;//クラウド固有設定
-                ((StringTable)val)[33] = ((int)m_AllowSalesNodeType).ToString();
-                ((StringTable)val)[34] = UseMail.ToString();
-                ((StringTable)val)[35] = UsePhone.ToString();
-                ((StringTable)val)[36] = true.ToString();
-                ((StringTable)val)[37] = UseHeartBeatRepeat.ToString();
-                ((StringTable)val)[38] = AllowAgentResource.ToString();
-                ((StringTable)val)[39] = AllowAgentProcess.ToString();
-                ((StringTable)val)[40] = AllowAgentLog.ToString();
-                ((StringTable)val)[41] = PingWatchMaxNumber.ToString();
-                ((StringTable)val)[42] = HttpWatchMaxNumber.ToString();
-                ((StringTable)val)[43] = TCPPortWatchMaxNumber.ToString();
-                ((StringTable)val)[44] = AllowPhoneCall.ToString();
-                ((StringTable)val)[45] = UseKicker.ToString();
+                val[32] = m_CloudOptionString;//クラウド固有設定
+                val[33] = ((int)m_AllowSalesNodeType).ToString();
+                val[34] = UseMail.ToString();
+                val[35] = UsePhone.ToString();
+                val[36] = true.ToString();
+                val[37] = UseHeartBeatRepeat.ToString();
+                val[38] = AllowAgentResource.ToString();
+                val[39] = AllowAgentProcess.ToString();
+                val[40] = AllowAgentLog.ToString();
+                val[41] = PingWatchMaxNumber.ToString();
+                val[42] = HttpWatchMaxNumber.ToString();
+                val[43] = TCPPortWatchMaxNumber.ToString();
+                val[44] = AllowPhoneCall.ToString();
+                val[45] = UseKicker.ToString();
                 return val.Base64Extension;
             }
             set
@@ -653,7 +653,7 @@ namespace lorrevia.com.UCS.Central
                 m_NodeName = val[0];
                 NodeTypeCode nodeTypeCode = (NodeTypeCode)Int32.Parse(val[1]);
                 m_Remarks = val[5];
-                if (((StringTable)val).Items.Length < 12)
+                if (val.Items.Length < 12)
                 {
                     m_IsEnablePutMessages = true;
                 }
@@ -661,7 +661,7 @@ namespace lorrevia.com.UCS.Central
                 {
                     m_IsEnablePutMessages = bool.Parse(val[11]);
                 }
-                if (((StringTable)val).Items.Length < 14)
+                if (val.Items.Length < 14)
                 {
                     m_IsMultiInstanceNode = false;
                 }
@@ -669,7 +669,7 @@ namespace lorrevia.com.UCS.Central
                 {
                     m_IsMultiInstanceNode = bool.Parse(val[13]);
                 }
-                if (((StringTable)val).Items.Length < 15)
+                if (val.Items.Length < 15)
                 {
                     m_StatisticsLimitDays = 10;
                 }
@@ -677,7 +677,7 @@ namespace lorrevia.com.UCS.Central
                 {
                     m_StatisticsLimitDays = Int32.Parse(val[14]);
                 }
-                if (((StringTable)val).Items.Length < 16)
+                if (val.Items.Length < 16)
                 {
                     m_MonitorRejectTime = UTCDateTime.MaxDateTime;
                 }
@@ -686,7 +686,7 @@ namespace lorrevia.com.UCS.Central
                     m_MonitorRejectTime = UTCDateTime.Parse(val[15]);
                 }
 
-                if (((StringTable)val).Items.Length < 17)
+                if (val.Items.Length < 17)
                 {
                     UseHeartBeatWatch = true;
                 }
@@ -695,7 +695,7 @@ namespace lorrevia.com.UCS.Central
                     UseHeartBeatWatch = bool.Parse(val[16]);
                 }
 
-                if (((StringTable)val).Items.Length < 31)
+                if (val.Items.Length < 31)
                 {
                     m_EndpointWatchMaxNumber = 0;
                     m_AllowAPIWatch = false;
@@ -710,7 +710,7 @@ namespace lorrevia.com.UCS.Central
                     m_TargetAzureDeploymentID = val[22];
                 }
                 SalesNodeTypeCode tmpSalesNode;
-                if (((StringTable)val).Items.Length < 32)
+                if (val.Items.Length < 32)
                 {
                     tmpSalesNode = doSetSalesNodeType(nodeTypeCode);
                 }
@@ -730,10 +730,10 @@ namespace lorrevia.com.UCS.Central
                         tmpSalesNode = (SalesNodeTypeCode)tmpSalesNode_int;
                     }
                 }
-                if (((StringTable)val).Items.Length < 33)
+                if (val.Items.Length < 33)
                 {
                     m_CloudOptionString = String.Empty;
-                    if (((StringTable)val).Items.Length >= 31)
+                    if (val.Items.Length >= 31)
                     {
                         TBLNode_AzureRole.FollowupAzureDeploymentSlotType = (FollowupAzureDeploymentSlotTypeCode)Int32.Parse(val[23]);
                         TBLNode_AzureRole.UseAPIWatch_Production = bool.Parse(val[24]);
@@ -750,7 +750,7 @@ namespace lorrevia.com.UCS.Central
                 {
                     m_CloudOptionString = val[32];
                 }
-                if (((StringTable)val).Items.Length < 34)
+                if (val.Items.Length < 34)
                 {
                     m_AllowSalesNodeType = doSetAllowSalesNodeType(tmpSalesNode);
                 }
@@ -758,7 +758,7 @@ namespace lorrevia.com.UCS.Central
                 {
                     m_AllowSalesNodeType = (AllowSalesNodeTypeCode)Int32.Parse(val[33]);
                 }
-                if (((StringTable)val).Items.Length < 36)
+                if (val.Items.Length < 36)
                 {
                     UseMail = true;
                     UsePhone = true;
@@ -768,7 +768,7 @@ namespace lorrevia.com.UCS.Central
                     UseMail = bool.Parse(val[34]);
                     UsePhone = bool.Parse(val[35]);
                 }
-                if (((StringTable)val).Items.Length < 38)
+                if (val.Items.Length < 38)
                 {
                     if (HeartBeatRepeatMinutes == 0)
                     {
@@ -783,7 +783,7 @@ namespace lorrevia.com.UCS.Central
                 {
                     UseHeartBeatRepeat = bool.Parse(val[37]);
                 }
-                if (((StringTable)val).Items.Length < 45)
+                if (val.Items.Length < 45)
                 {
                     AllowAgentResource = true;
                     AllowAgentProcess = true;
@@ -803,7 +803,7 @@ namespace lorrevia.com.UCS.Central
                     TCPPortWatchMaxNumber = Int32.Parse(val[43]);
                     AllowPhoneCall = bool.Parse(val[44]);
                 }
-                if (((StringTable)val).Items.Length < 46)
+                if (val.Items.Length < 46)
                 {
                     UseKicker = false;
                     return;
@@ -1428,9 +1428,9 @@ namespace lorrevia.com.UCS.Central
         public static TBLNode[] GetTBLNodePage(String inSelect, int inRowNumber, int inOffset, UCSDBConnectOwner inUCSDBConnectOwner, int inCommandTimeout)
         {
             List<TBLNode> lst = new List<TBLNode>();
-            using (SqlCommand incmd = GetSQLCommand(PageControl.GetPageControlSelectString(inSelect, inRowNumber, inOffset), inUCSDBConnectOwner, inCommandTimeout))
+            using (SqlCommand cmd = GetSQLCommand(PageControl.GetPageControlSelectString(inSelect, inRowNumber, inOffset), inUCSDBConnectOwner, inCommandTimeout))
             {
-                using (SqlDataReader rdr = incmd.ExecuteReader())
+                using (SqlDataReader rdr = cmd.ExecuteReader())
                 {
                     while (rdr.Read())
                     {

@@ -34,7 +34,7 @@ namespace lorrevia.com.UCS.Central
 		/// <summary>
 		/// INIファイル情報
 		/// </summary>
-		private string[] m_INIFileStrins;
+		private string[] m_INIFileStrings;
 		/// <summary>
 		/// 更新日時（ＧＭＴ）
 		/// </summary>
@@ -191,8 +191,7 @@ namespace lorrevia.com.UCS.Central
 					return(null);				//NULLを返却
 				}
 				//
-				TBLNodeINIFile v_TBLNodeINIFile = new TBLNodeINIFile(sqlReader);
-				return(v_TBLNodeINIFile);
+				return new TBLNodeINIFile(sqlReader);
 			}
 		}
 		#endregion
@@ -458,13 +457,13 @@ namespace lorrevia.com.UCS.Central
 		/// INIファイル情報の値を返します。
 		/// </summary>
 		private string	INIFileInfo {
-			get { return(new BSTRX(m_INIFileStrins).Plain); }
-			set { m_INIFileStrins = new BSTRX(value, BSTRX.StringStyle.TAB).Items; }
+			get { return(new BSTRX(m_INIFileStrings).Plain); }
+			set { m_INIFileStrings = new BSTRX(value, BSTRX.StringStyle.TAB).Items; }
 		}
 		/// <summary>
 		/// INIファイル情報の値を返します。
 		/// </summary>
-		public string[]	INIFileStrings {get { return(m_INIFileStrins); } set { m_INIFileStrins = value; } }
+		public string[]	INIFileStrings {get { return(m_INIFileStrings); } set { m_INIFileStrings = value; } }
 		/// <summary>
 		/// 更新日時（ＧＭＴ）の値を返します。
 		/// </summary>

@@ -51,13 +51,13 @@ namespace lorrevia.com.UCS.Central
             StatisticsSumTypeCode inStatisticsSumType,
             TBLStatisticsSum[] inTBLStatisticsSums, int inStatisticsTimeZoneMinutes)
         {
-            foreach (TBLStatisticsSum_DBQuery vMonitor in inTBLStatisticsSums)
+            foreach (TBLStatisticsSum_DBQuery vTBLStatisticsSum in inTBLStatisticsSums)
             {
-                if (vMonitor.DBName == this.MNTDBQuery.DBName &&
-                    vMonitor.QueryCD == this.MNTDBQuery.QueryCD)
+                if (vTBLStatisticsSum.DBName == this.MNTDBQuery.DBName &&
+                    vTBLStatisticsSum.QueryCD == this.MNTDBQuery.QueryCD)
                 {
-                    vMonitor.Add(this);
-                    vMonitor.Update(inUCSDBTransactionOwner);
+                    vTBLStatisticsSum.Add(this);
+                    vTBLStatisticsSum.Update(inUCSDBTransactionOwner);
                     return;
                 }
             }

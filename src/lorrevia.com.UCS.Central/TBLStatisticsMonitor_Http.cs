@@ -42,8 +42,8 @@ namespace lorrevia.com.UCS.Central
                     return;
                 }
             }
-            TBLStatisticsSum_Http wTBLStatisticsSum_Http2 = new TBLStatisticsSum_Http(inStatisticsSumType, this, inStatisticsTimeZoneMinutes);
-            wTBLStatisticsSum_Http2.Insert(inUCSDBTransactionOwner);
+            TBLStatisticsSum_Http wNewTBLStatisticsSum_Http = new TBLStatisticsSum_Http(inStatisticsSumType, this, inStatisticsTimeZoneMinutes);
+            wNewTBLStatisticsSum_Http.Insert(inUCSDBTransactionOwner);
         }
     }
 }

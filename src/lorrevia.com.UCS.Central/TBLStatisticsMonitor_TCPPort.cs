@@ -41,8 +41,8 @@ namespace lorrevia.com.UCS.Central
                     return;
                 }
             }
-            TBLStatisticsSum_TCPPort wTBLStatisticsSum_TCPPort2 = new TBLStatisticsSum_TCPPort(inStatisticsSumType, this, inStatisticsTimeZoneMinutes);
-            wTBLStatisticsSum_TCPPort2.Insert(inUCSDBTransactionOwner);
+            TBLStatisticsSum_TCPPort wNewTBLStatisticsSum_TCPPort = new TBLStatisticsSum_TCPPort(inStatisticsSumType, this, inStatisticsTimeZoneMinutes);
+            wNewTBLStatisticsSum_TCPPort.Insert(inUCSDBTransactionOwner);
         }
     }
 }

@@ -97,7 +97,7 @@ namespace lorrevia.com.UCS.Central
 		}
         private GraphTypeCode doGetGraphType(MNTCustom1 inMNTCustom1)
         {
-            if ((int)(inMNTCustom1.GraphType) == 200)
+            if (inMNTCustom1.GraphType == 200)
             {
                 return GraphTypeCode.Rate;
             }

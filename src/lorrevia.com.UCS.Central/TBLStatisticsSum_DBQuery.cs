@@ -65,7 +65,7 @@ namespace lorrevia.com.UCS.Central
                 {
                     return 0;
                 }
-                return this.m_TotalResponseTimeMilliSeconds / (long)this.m_SuccessCount;
+                return this.m_TotalResponseTimeMilliSeconds / this.m_SuccessCount;
             }
         }
         private string m_DBNameForDisplay;

@@ -518,7 +518,7 @@ namespace lorrevia.com.UCS.Central
         public override Int32 GetJxx401()
         {
             // 返却値の返却
-            return (Int32)TBLMonitorStatus_DBSpace.SortKey2 /* JP1ﾒｯｾｰｼﾞ対象ﾃﾞｰﾀﾍﾞｰｽ稼動状況監視種類ｺｰﾄﾞ */;
+            return TBLMonitorStatus_DBSpace.SortKey2 /* JP1ﾒｯｾｰｼﾞ対象ﾃﾞｰﾀﾍﾞｰｽ稼動状況監視種類ｺｰﾄﾞ */;
         }
 
         /// <summary>
@@ -551,7 +551,6 @@ namespace lorrevia.com.UCS.Central
             static
             void
             DecodeInstanceSortKey(
-#pragma warning disable
             string inJxx404,
             string inJxx405,
             out string outDBNameForDisplay)

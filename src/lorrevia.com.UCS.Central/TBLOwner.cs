@@ -1015,8 +1015,7 @@ namespace lorrevia.com.UCS.Central
         }
         public string EditFromPhoneNumber()
         {
-            string Number = FromPhoneNumber;
-            return Number;
+            return FromPhoneNumber;
         }
 
         /// <summary>
@@ -1087,15 +1086,15 @@ namespace lorrevia.com.UCS.Central
 		#region ■静的メソッド群 ---DefaultInsert---
         public static void DefaultInsert(UCSDBTransactionOwner inUCSDBTransactionOwner)
         {
-            TBLErrorCondition_EventLog TBLErrorCondition_EventLog0 = new TBLErrorCondition_EventLog();
-            TBLErrorCondition_EventLog0.IsStartupRecord = true;
-            TBLErrorCondition_EventLog0.EntryType = EventLogTypeCode.InformationString;
-            TBLErrorCondition_EventLog0.Insert(inUCSDBTransactionOwner);
+            TBLErrorCondition_EventLog TBLErrorCondition_EventLog_Information = new TBLErrorCondition_EventLog();
+            TBLErrorCondition_EventLog_Information.IsStartupRecord = true;
+            TBLErrorCondition_EventLog_Information.EntryType = EventLogTypeCode.InformationString;
+            TBLErrorCondition_EventLog_Information.Insert(inUCSDBTransactionOwner);
 
-            TBLErrorCondition_EventLog TBLErrorCondition_EventLog1 = new TBLErrorCondition_EventLog();
-            TBLErrorCondition_EventLog1.IsStartupRecord = true;
-            TBLErrorCondition_EventLog1.EntryType = EventLogTypeCode.AuditSuccessString;
-            TBLErrorCondition_EventLog1.Insert(inUCSDBTransactionOwner);
+            TBLErrorCondition_EventLog TBLErrorCondition_EventLog_AuditSuccess = new TBLErrorCondition_EventLog();
+            TBLErrorCondition_EventLog_AuditSuccess.IsStartupRecord = true;
+            TBLErrorCondition_EventLog_AuditSuccess.EntryType = EventLogTypeCode.AuditSuccessString;
+            TBLErrorCondition_EventLog_AuditSuccess.Insert(inUCSDBTransactionOwner);
 
             TBLErrorCondition_Process TBLErrorCondition_Process = new TBLErrorCondition_Process();
             TBLErrorCondition_Process.IsStartupRecord = true;
@@ -1285,10 +1284,10 @@ namespace lorrevia.com.UCS.Central
             foreach (string TableName in DropTables)
             {
                 // 上記リストにある単一オーナの情報テーブルを削除
-                string QualificationTableName = TBLBaseOwner.SQLQualification(string.Format("Truncate Table {0}", TableName), inOwnerCD);
-                using (SqlCommand DropSqlComm = new SqlCommand(QualificationTableName, inUCSDBConnectOwner.SQLConnection))
+                string QualifiedSQL = TBLBaseOwner.SQLQualification(string.Format("Truncate Table {0}", TableName), inOwnerCD);
+                using (SqlCommand TruncateSqlComm = new SqlCommand(QualifiedSQL, inUCSDBConnectOwner.SQLConnection))
                 {
-                    DropSqlComm.ExecuteNonQuery();
+                    TruncateSqlComm.ExecuteNonQuery();
                 }
             }
         }
@@ -1298,8 +1297,8 @@ namespace lorrevia.com.UCS.Central
             foreach (string TableName in DropTables)
             {
                 // 上記リストにある単一オーナの情報テーブルを削除
-                string QualificationTableName = TBLBaseOwner.SQLQualification(string.Format("Drop Table {0}", TableName), inOwnerCD);
-                using (SqlCommand DropSqlComm = new SqlCommand(QualificationTableName, inUCSDBConnectOwner.SQLConnection))
+                string QualifiedSQL = TBLBaseOwner.SQLQualification(string.Format("Drop Table {0}", TableName), inOwnerCD);
+                using (SqlCommand DropSqlComm = new SqlCommand(QualifiedSQL, inUCSDBConnectOwner.SQLConnection))
                 {
                     DropSqlComm.ExecuteNonQuery();
                 }

@@ -54,16 +54,16 @@ namespace lorrevia.com.UCS.Central
 				return;
 			}
 
-			BSTRX	bsTRX2 = new BSTRX(this.MonitorData, BSTRX.StringStyle.Base64Extension);
-			m_ProcessCount = Int32.Parse(bsTRX2[0]);
+			BSTRX	dataBSTRX = new BSTRX(this.MonitorData, BSTRX.StringStyle.Base64Extension);
+			m_ProcessCount = Int32.Parse(dataBSTRX[0]);
 
-			if (bsTRX2.Items.Length < 2)
+			if (dataBSTRX.Items.Length < 2)
 			{
 				m_ProcessName = DisplayProcessName;
 			}
 			else
 			{
-				m_ProcessName = bsTRX2[1];
+				m_ProcessName = dataBSTRX[1];
 			}
 			return;
 		}

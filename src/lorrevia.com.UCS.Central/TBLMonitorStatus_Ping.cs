@@ -71,25 +71,25 @@ namespace lorrevia.com.UCS.Central
 			if (bsTRX.Items.Length == 1)
 			{
 				m_ForUseEndpoint	= bsTRX[0];
-				BSTRX				bsTRX2 = new BSTRX(this.MonitorData, BSTRX.StringStyle.Base64Extension);
-				m_ForDisplayEndpoint = bsTRX2[0];
-				m_SuccessCount = Int32.Parse(bsTRX2[1]);
-				m_FailureCount = Int32.Parse(bsTRX2[2]);
-				m_MinimumResponseTimeMilliSeconds = Int64.Parse(bsTRX2[3]);
-				m_MaximumResponseTimeMilliSeconds = Int64.Parse(bsTRX2[4]);
-				m_AverageResponseTimeMilliSeconds = Int64.Parse(bsTRX2[5]);
+				BSTRX				oldVersionDataBSTRX = new BSTRX(this.MonitorData, BSTRX.StringStyle.Base64Extension);
+				m_ForDisplayEndpoint = oldVersionDataBSTRX[0];
+				m_SuccessCount = Int32.Parse(oldVersionDataBSTRX[1]);
+				m_FailureCount = Int32.Parse(oldVersionDataBSTRX[2]);
+				m_MinimumResponseTimeMilliSeconds = Int64.Parse(oldVersionDataBSTRX[3]);
+				m_MaximumResponseTimeMilliSeconds = Int64.Parse(oldVersionDataBSTRX[4]);
+				m_AverageResponseTimeMilliSeconds = Int64.Parse(oldVersionDataBSTRX[5]);
 				return;
 			}
 
 			//	新しいバージョン
 			m_ForDisplayEndpoint	= bsTRX[1];
-			BSTRX				bsTRX3 = new BSTRX(this.MonitorData, BSTRX.StringStyle.Base64Extension);
-			m_ForUseEndpoint = bsTRX3[0];
-			m_SuccessCount = Int32.Parse(bsTRX3[1]);
-			m_FailureCount = Int32.Parse(bsTRX3[2]);
-			m_MinimumResponseTimeMilliSeconds = Int64.Parse(bsTRX3[3]);
-			m_MaximumResponseTimeMilliSeconds = Int64.Parse(bsTRX3[4]);
-			m_AverageResponseTimeMilliSeconds = Int64.Parse(bsTRX3[5]);
+			BSTRX				dataBSTRX = new BSTRX(this.MonitorData, BSTRX.StringStyle.Base64Extension);
+			m_ForUseEndpoint = dataBSTRX[0];
+			m_SuccessCount = Int32.Parse(dataBSTRX[1]);
+			m_FailureCount = Int32.Parse(dataBSTRX[2]);
+			m_MinimumResponseTimeMilliSeconds = Int64.Parse(dataBSTRX[3]);
+			m_MaximumResponseTimeMilliSeconds = Int64.Parse(dataBSTRX[4]);
+			m_AverageResponseTimeMilliSeconds = Int64.Parse(dataBSTRX[5]);
 
 			return;
 		}
