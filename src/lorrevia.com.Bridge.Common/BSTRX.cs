@@ -16,7 +16,7 @@ namespace lorrevia.com.Bridge.Common
         private const char c_Base64Separator = ',';
 
         /// <summary>
-        /// Form of a packed string: Base64, Base64Extension, BSTR, B64, Base64Es, Base64ExtensionString and
+        /// Form of a packed string: Base64, Base64Extension, BSTR, Base64ExtensionString and
         /// PlainBase64Extension read what Base64Extension writes; Plain, Standard, TAB and OnlyCR read what Plain writes.
         /// </summary>
         public enum StringStyle
@@ -28,8 +28,6 @@ namespace lorrevia.com.Bridge.Common
             Base64,
             Base64Extension,
             BSTR,
-            B64,
-            Base64Es,
             Base64ExtensionString,
             PlainBase64Extension,
         }

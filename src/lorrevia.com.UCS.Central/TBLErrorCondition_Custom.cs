@@ -86,7 +86,7 @@ namespace lorrevia.com.UCS.Central
                 LimitMinutes = 15;
                 return;
             }
-            Bridge.Common.BSTRX lbstrx = new Bridge.Common.BSTRX(ErrorConditionValue, Bridge.Common.BSTRX.StringStyle.Base64Es);
+            Bridge.Common.BSTRX lbstrx = new Bridge.Common.BSTRX(ErrorConditionValue, Bridge.Common.BSTRX.StringStyle.Base64Extension);
             CustomWatchCD = lbstrx[0];
             UseConditional = bool.Parse(lbstrx[1]);
             CustomConditionStrings = lbstrx[2];

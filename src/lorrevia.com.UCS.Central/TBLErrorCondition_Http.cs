@@ -56,7 +56,7 @@ namespace lorrevia.com.UCS.Central
                 ResponseMilliSeconds = 10000;
                 return;
             }
-            Bridge.Common.BSTRX lbstrx = new Bridge.Common.BSTRX(ErrorConditionValue, Bridge.Common.BSTRX.StringStyle.Base64Es);
+            Bridge.Common.BSTRX lbstrx = new Bridge.Common.BSTRX(ErrorConditionValue, Bridge.Common.BSTRX.StringStyle.Base64Extension);
             ConditionType = (ConditionTypeCode)int.Parse(lbstrx[0]);
             EndpointString = lbstrx[1];
             ResponseMilliSeconds = int.Parse(lbstrx[2]);

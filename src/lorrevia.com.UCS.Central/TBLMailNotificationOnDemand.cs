@@ -299,7 +299,7 @@ string Information
     set
     {
         BSTRX wstr;
-        wstr = new BSTRX ( value, BSTRX.StringStyle.B64 );
+        wstr = new BSTRX ( value, BSTRX.StringStyle.Base64 );
 	    MailAddress = wstr [ 0 ] ;
 	    MailDestination = (OnDemandDestinationCode)(int.Parse( wstr [ 1 ] )) ;
 	    Remarks = wstr [ 2 ] ;

@@ -514,7 +514,7 @@ namespace lorrevia.com.UCS.Central
                     Body = string.Empty;
                     return;
                 }
-                BSTRX lbstrx = new BSTRX(value, BSTRX.StringStyle.Base64Es);
+                BSTRX lbstrx = new BSTRX(value, BSTRX.StringStyle.Base64Extension);
                 Subject = lbstrx[0];
                 Body = lbstrx[1];
             }

@@ -43,7 +43,7 @@ namespace lorrevia.com.UCS.Central
 			}
 			else
 			{
-				MonitorKeyStr = new BSTRX ( MonitorKey, BSTRX.StringStyle.B64 );
+				MonitorKeyStr = new BSTRX ( MonitorKey, BSTRX.StringStyle.Base64 );
 				m_AzureDeploymentSlotType = (AzureDeploymentSlotTypeCode)int.Parse ( MonitorKeyStr [ 0 ] );
 			}
 
@@ -56,7 +56,7 @@ namespace lorrevia.com.UCS.Central
 			{
 				BSTRX	MonitorDataStr;
 
-				MonitorDataStr = new BSTRX( MonitorData, BSTRX.StringStyle.B64 );
+				MonitorDataStr = new BSTRX( MonitorData, BSTRX.StringStyle.Base64 );
 				m_CurrentInstanceNumber = int.Parse ( MonitorDataStr [ 0 ] );
 				m_ReadyInstanceNumber = int.Parse ( MonitorDataStr [ 1 ] );
 			}
