@@ -9,11 +9,6 @@ using lorrevia.com.Bridge.Common;
 // BRGDBCommon
 using lorrevia.com.Bridge.DB;
 
-// UCSINIStore
-
-
-// LB4Common
-
 // UCSCommon
 using lorrevia.com.UCS.Common;
 
